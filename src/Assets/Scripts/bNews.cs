@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class bNews : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

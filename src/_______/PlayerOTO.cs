@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerOTO : MonoBehaviour {
+	public	int			debI;
+	public	ShipHandle[]		sShipHandle;
+}
