@@ -1,5 +1,5 @@
 using UnityEngine;
-public enum cmd : byte { NEW_STEP, WIN, KIL, GO, HIT_LAST, HIT_OTO, RND, LOS}
+public enum cmd : byte { NEW_STEP, WIN, KIL, GO, HIT_LAST, HIT_OTO, RND, LOS, ATT, HIT, DAM}
 public class PlayerBot : MonoBehaviour {
 
     public static PlayerBot s;

@@ -1097,7 +1097,7 @@ public class PlayerMy : MonoBehaviour
 		if (oOTORadar) {
 			oOTORadar.SetActive (false);
 		}
-		StatServer.s.SendGameResultToServer ((int)(Time.time-TimeStartGame), ShotsInGame, true, false);//обновить статистику
+		if (player == 0) StatServer.s.SendGameResultToServer ((int)(Time.time-TimeStartGame), ShotsInGame, true, false);//обновить статистику
 		if (player == 0) {
 			ShowResults ();
 		}
@@ -1113,7 +1113,7 @@ public class PlayerMy : MonoBehaviour
 		if (oOTORadar) {
 			oOTORadar.SetActive (false);
 		}
-		StatServer.s.SendGameResultToServer ((int)(Time.time-TimeStartGame), ShotsInGame, false, both_);//обновить статистику
+		if (player == 0) StatServer.s.SendGameResultToServer ((int)(Time.time-TimeStartGame), ShotsInGame, false, both_);//обновить статистику
 		if (player == 0) {
 			ShowResults ();
 		}
@@ -1125,7 +1125,7 @@ public class PlayerMy : MonoBehaviour
 
 	public void LoseWhenInterruptGame ()
 	{
-		GameResults.s.SendToServer ((int)(Time.time - TimeStartGame), ShotsInGame, false);
+		StatServer.s.SendGameResultToServer ((int)(Time.time - TimeStartGame), ShotsInGame, false, false);
 	}
 
 	void Timer ()
@@ -1217,7 +1217,7 @@ public class PlayerMy : MonoBehaviour
 		ship.transform.SetParent (PivotKillShips, false);
 		ship.transform.position = pivot2.TransformPoint (s [m] + new Vector3 (0.5f, 0.5f, 0));
 		if (!horiz) {
-			ship.transform.eulerAngles = new Vector3 (0f, 0f, -90f);
+			ship.transform.eulerAngles = new Vector3 (0f, 0f, 90f);
 		}
 	}
 

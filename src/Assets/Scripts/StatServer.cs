@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Xml.Schema;
 using System.Net.Security;
 using System;
-using JsonOrg;
 using UnityEngine.UI;
 
 public class StatServer: MonoBehaviour {
