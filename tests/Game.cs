@@ -11,10 +11,20 @@ using BattleStats;
 
 // The stats stand-in on a free loopback port, one per test.
 sealed class Stats : IDisposable {
-	public readonly int Port = FreePort();
+	public readonly int Port;
 	readonly StatsServer server = new StatsServer(Path.Combine(AppContext.BaseDirectory, "seed.json"));
-	public Stats() { server.Start(Port); }
+	public Stats(int port = 0) { Port = port == 0 ? FreePort() : port; server.Start(Port); }
 	public string Get(string path) { return new System.Net.Http.HttpClient().GetStringAsync("http://127.0.0.1:" + Port + "/" + path).Result; }
+	// A player's record as the server keeps it, found by name.
+	public string Player(string nickname) {
+		string top = Get("player/top?order=totalWins");
+		int i = top.IndexOf("\"nickname\":\"" + nickname + "\"");
+		return top.Substring(top.LastIndexOf('{', i), top.IndexOf('}', i) - top.LastIndexOf('{', i) + 1);
+	}
+	public static string Field(string json, string name) {
+		int i = json.IndexOf("\"" + name + "\":") + name.Length + 3;
+		return json.Substring(i, json.IndexOfAny(new[] { ',', '}' }, i) - i).Trim('"');
+	}
 	public void Dispose() { server.Stop(); }
 	public static int FreePort() {
 		var l = new TcpListener(IPAddress.Loopback, 0);
