@@ -281,13 +281,13 @@ static class Scenes {
 		sc.tGameMode = Txt("Title", sc.oPanelMode.transform, 0, 150);
 		sc.tClassic = Btn("Classic", sc.oPanelMode.transform, 0, 50);
 		sc.tDuel = Btn("Duel", sc.oPanelMode.transform, 0, -30);
-		sc.tInSettings = Txt("Hint", sc.oPanelMode.transform, 0, -130);
+		sc.tInSettings = Txt("ModeHint", sc.oPanelMode.transform, 0, -130);
 		sc.oPanelModeTU = Img("TournamentPanel", c, 270, 480);
 		sc.tGameModeTU = Txt("Title", sc.oPanelModeTU.transform, 0, 150);
 		sc.tTutorial = Btn("Tutorial", sc.oPanelModeTU.transform, 0, 50);
 		sc.tTournament = Btn("Tournament", sc.oPanelModeTU.transform, 0, -30);
 		sc.tTournament.color = new Color(0.5f, 0.5f, 0.5f);
-		sc.tInSettingsTU = Btn("Hint", sc.oPanelModeTU.transform, 0, -130);
+		sc.tInSettingsTU = Btn("TournamentHint", sc.oPanelModeTU.transform, 0, -130);
 	}
 
 	static readonly int[] types = { 4, 3, 3, 2, 2, 2, 1, 1, 1, 1 };
