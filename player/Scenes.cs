@@ -258,7 +258,7 @@ static class Scenes {
 
 		sc.tAuto = Txt("Label", pl.oButton1[0].transform, 0, 0);
 		sc.tAttack = Txt("Label", pl.oButton2[0].transform, 0, 0);
-		sc.tTemporarilyUnavailable = Txt("Message", pl.oDontPass.transform, 0, 0);
+		sc.tTemporarilyUnavailable = Txt("Unavailable", pl.oDontPass.transform, 0, 0);
 		sc.tPassword = Txt("PasswordLabel", pl.oPass.transform, -150, 0);
 		sc.tForPrivateGame = Txt("ForPrivateGame", pl.oPass.transform, 0, -30);
 
