@@ -83,6 +83,7 @@ static class Program {
 
 	// The event system: the event goes to the first object up from the target that handles it.
 	static void Pointer(GameObject o, string kind, PointerEventData e) {
+		if (!o.activeInHierarchy) throw new ArgumentException(o.name + " is not shown");
 		for (Transform t = o.transform; t != null; t = t.parent) {
 			bool handled = false;
 			foreach (Component c in t.gameObject.GetComponents<Component>()) {
