@@ -1292,7 +1292,7 @@ public class PlayerMy : MonoBehaviour
 
 	public void OnEnemyDisconnect ()
 	{
-		if ( (state >= 300 && state < 500) || (state >= 1300 && state < 1500) ) {
+		if ( (state >= 300 && state < 500) || (state >= 1300 && state < 1500 && !(state == 1320 && LastX == OTOx0 && LastY == OTOy0)) ) {
 			tOTO1.text = "\nПРОТИВНИК ВЫШЕЛ\nИЗ БОЯ";
 			Win ();
 		}
