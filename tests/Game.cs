@@ -10,7 +10,7 @@ using System.Text;
 using BattleStats;
 
 // The stats stand-in on a free loopback port, one per test.
-sealed class Stats : IDisposable {
+public sealed class Stats : IDisposable {
 	public readonly int Port;
 	readonly StatsServer server = new StatsServer(Path.Combine(AppContext.BaseDirectory, "seed.json"));
 	public Stats(int port = 0) { Port = port == 0 ? FreePort() : port; server.Start(Port); }
