@@ -73,28 +73,31 @@ public class BattleTests {
 	[Fact]
 	public void DuelAgainstTheBotMovesTheShipAndRunsToItsEnd() {
 		using var stats = new Stats();
-		using var pl = new Player(stats.Port, "Duelist");
-		string s = pl.Send(Player.ToClassic.Take(6).ToArray()).Send("click Sc_3 OnMode 1", "wait 1").Show();
-		Assert.Equal("Place your ship in the zone", Player.Text(s, "DuelText"));
-		Assert.Equal(new[] { "80,220" }, At(s, "Handle6"));
-		Assert.DoesNotContain("Handle0", s);
-		s = pl.Send("down Handle6 80 220", "wait 0.1", "drag Handle6 130 540", "wait 0.1", "up Handle6 130 540", "wait 6", "click Player StartAttack", "wait 1").Show();
-		Assert.Equal(new[] { "130,540" }, At(s, "Deck"));
+		string s = "";
 		bool moved = false;
-		for (int i = 0; i < 300 && !Over(s); i++) {
-			s = pl.Send(Player.TapAll("DuelBoard", 2, 90 + 40 * (i % 7), 500 + 40 * (i % 3)).ToArray()).Show();
-			if (!moved && Player.Text(s, "DuelText") == "Move your ship! 10 sec") {
-				string[] at = At(s, "Deck").Single().Split(',');
-				int x = int.Parse(at[0]), y = int.Parse(at[1]), nx = x < 400 ? x + 40 : x - 40;
-				s = pl.Send("down Handle6 " + x + " " + y, "wait 0.1", "drag Handle6 " + nx + " " + y, "wait 0.1", "up Handle6 " + nx + " " + y, "wait 0.1").Show();
-				Assert.Equal(new[] { nx + "," + y }, At(s, "Deck"));
-				moved = true;
+		for (int game = 0; game < 5 && !moved; game++) {	// the bot may sink the ship before its first move
+			using var pl = new Player(stats.Port, "Duelist");
+			s = pl.Send(Player.ToClassic.Take(6).ToArray()).Send("click Sc_3 OnMode 1", "wait 1").Show();
+			Assert.Equal("Place your ship in the zone", Player.Text(s, "DuelText"));
+			Assert.Equal(new[] { "80,220" }, At(s, "Handle6"));
+			Assert.DoesNotContain("Handle0", s);
+			s = pl.Send("down Handle6 80 220", "wait 0.1", "drag Handle6 130 540", "wait 0.1", "up Handle6 130 540", "wait 6", "click Player StartAttack", "wait 1").Show();
+			Assert.Equal(new[] { "130,540" }, At(s, "Deck"));
+			for (int i = 0; i < 1000 && !Over(s); i++) {
+				s = pl.Send(Player.TapAll("DuelBoard", 2, 90 + 40 * (i % 7), 500 + 40 * (i % 3)).ToArray()).Show();
+				if (!moved && Player.Text(s, "DuelText") == "Move your ship! 10 sec") {
+					string[] at = At(s, "Deck").Single().Split(',');
+					int x = int.Parse(at[0]), y = int.Parse(at[1]), nx = x < 400 ? x + 40 : x - 40;
+					s = pl.Send("down Handle6 " + x + " " + y, "wait 0.1", "drag Handle6 " + nx + " " + y, "wait 0.1", "up Handle6 " + nx + " " + y, "wait 0.1").Show();
+					Assert.Equal(new[] { nx + "," + y }, At(s, "Deck"));
+					moved = true;
+				}
 			}
+			Assert.True(Over(s));
+			Assert.Contains(Player.Text(s, "DuelText"), new[] { "Your ship is sunk!", "Enemy ship sunk!", "Ships collided!" });
+			Assert.Equal((game + 1).ToString(), Stats.Field(stats.Player("Duelist"), "totalGames"));
 		}
-		Assert.True(Over(s));
 		Assert.True(moved);
-		Assert.Contains(Player.Text(s, "DuelText"), new[] { "Your ship is sunk!", "Enemy ship sunk!", "Ships collided!" });
-		Assert.Equal("1", Stats.Field(stats.Player("Duelist"), "totalGames"));
 	}
 
 	[Fact]

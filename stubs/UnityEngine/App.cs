@@ -5,7 +5,7 @@ using System.Linq;
 using System.Net.Http;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { IPhonePlayer, Android }
 	public enum SystemLanguage { English, Russian }
 	public enum AudioType { WAV }
 
