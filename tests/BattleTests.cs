@@ -94,7 +94,8 @@ public class BattleTests {
 				}
 			}
 			Assert.True(Over(s));
-			Assert.Contains(Player.Text(s, "DuelText"), new[] { "Your ship is sunk!", "Enemy ship sunk!", "Ships collided!" });
+			Assert.Contains(Player.Text(s, "DuelText"), new[] { "Your ship is sunk!", "Enemy ship sunk!", "Ships collided!", "Shoot! 10 sec" });
+			if (Player.Text(s, "DuelText") == "Shoot! 10 sec") Assert.Equal("Your shots ran out: the battle is lost.", Player.Text(s, "Message"));
 			Assert.Equal((game + 1).ToString(), Stats.Field(stats.Player("Duelist"), "totalGames"));
 		}
 		Assert.True(moved);

@@ -1158,6 +1158,7 @@ public class PlayerMy : MonoBehaviour
 		if (StatServer.s.gam.shots <= 0) {
 			StatServer.s.WarningShotsShow (g.s.WarningShots[2 + 3*g.lang], 2);
 			Net.s.SendData (player, cmd.WIN, (byte)0, (byte)0); 
+			HitOn = false;
 			Lose (false);
 			return;
 		}
