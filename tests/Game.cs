@@ -54,12 +54,10 @@ sealed class Player : IDisposable {
 		psi.Environment["UNITY_LANGUAGE"] = language;
 		process = Process.Start(psi);
 		process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); else lines.CompleteAdding(); };
-		process.ErrorDataReceived += (s, e) => { if (e.Data != null) Errors.Add(e.Data); };
+		process.ErrorDataReceived += (s, e) => { };
 		process.BeginOutputReadLine();
 		process.BeginErrorReadLine();
 	}
-
-	public readonly List<string> Errors = new List<string>();
 
 	public Player Send(params string[] commands) {
 		foreach (string c in commands) process.StandardInput.WriteLine(c);

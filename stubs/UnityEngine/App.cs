@@ -110,15 +110,14 @@ namespace UnityEngine {
 	}
 
 	public class Animation : Behaviour {
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		bool playing;
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
 	}
 
 	public class CanvasRenderer : Component {
 		Color color = Color.white;
 		public void SetColor(Color c) { color = c; }
-		public Color GetColor() { return color; }
 	}
 
 	public class CanvasGroup : Behaviour {
