@@ -255,7 +255,7 @@ using UnityEngine.UI;
                 }
                 break;
             case 62:
-                Push.s.PushRegistration(StatServer.s.gam.nickname);
+                Push.s.PushRegistration(StatServer.s.gam.hashUid);
                 state = 63;
                 break;
             case 63:

@@ -112,6 +112,8 @@ public class PlayerBot : MonoBehaviour {
     }
 
     public void StartGame(bool goFirst_) {
+        TimeStartGame = Time.time;
+        ShotsInGame = 0;
         if (g.mode == 1) {
             // начальные точки коррабля бота.
             OTOx0 = UnityEngine.Random.Range(0, 3);
@@ -120,8 +122,6 @@ public class PlayerBot : MonoBehaviour {
             OTOy1 = 8;
             OTOx2 = 8;
             OTOy2 = 8;
-            TimeStartGame = Time.time;
-            ShotsInGame = 0;
             if (goFirst_) {
                 state = 1400; // ходим сначала мы
             } else {

@@ -54,9 +54,15 @@ public class BattleTests {
 		using var pl = new Player(stats.Port, "Gunner");
 		string s = pl.Send(Player.ToClassic).Send("click Player Auto", "click Player StartAttack", "wait 1").Show();
 		Assert.Equal("Searching for an opponent...", Player.Text(s, "Diagnostics"));
+		string top = stats.Get("player/top?order=totalWins");
 		var screens = new List<string>();
 		s = PlayToTheEnd(pl, "EnemyBoard", 80, screens);
-		Assert.Contains("\"nickname\":\"" + Player.Text(screens[0], "Player2") + "\"", stats.Get("player/top?order=totalWins"));
+		// the bot's record gains this battle's length and its shots: the markers on my board
+		string bot = Player.Text(screens[0], "Player2"), before = stats.Player(bot, top), after = stats.Player(bot);
+		string[] time = Player.Text(s, "GameTime").Split(':');
+		Assert.Equal(int.Parse(time[0]) * 60 + int.Parse(time[1]), int.Parse(Stats.Field(after, "totalPlayTime")) - int.Parse(Stats.Field(before, "totalPlayTime")));
+		Assert.Equal(At(s, "Miss(Clone)").Concat(At(s, "Hit(Clone)")).Count(p => int.Parse(p.Split(',')[1]) > 480),
+			int.Parse(Stats.Field(after, "totalMadeShots")) - int.Parse(Stats.Field(before, "totalMadeShots")));
 		string shots = s.Split('\n').First(l => l.StartsWith("Shots (370")).Split('"')[1];
 		string me = stats.Player("Gunner");
 		Assert.Equal("1", Stats.Field(me, "totalGames"));

@@ -16,8 +16,8 @@ public sealed class Stats : IDisposable {
 	public Stats(int port = 0) { Port = port == 0 ? FreePort() : port; server.Start(Port); }
 	public string Get(string path) { return new System.Net.Http.HttpClient().GetStringAsync("http://127.0.0.1:" + Port + "/" + path).Result; }
 	// A player's record as the server keeps it, found by name.
-	public string Player(string nickname) {
-		string top = Get("player/top?order=totalWins");
+	public string Player(string nickname, string top = null) {
+		top = top ?? Get("player/top?order=totalWins");
 		int i = top.IndexOf("\"nickname\":\"" + nickname + "\"");
 		return top.Substring(top.LastIndexOf('{', i), top.IndexOf('}', i) - top.LastIndexOf('{', i) + 1);
 	}

@@ -26,11 +26,16 @@ public class OnlineTests {
 		int room = Stats.FreePort();
 		using var a = new Player(stats.Port, "Anna", roomPort: room);
 		using var b = new Player(stats.Port, "Boris", roomPort: room);
-		a.Send(Player.ToClassic).Send("click Player Auto", "click Player StartAttack", "wait 1").Show();
+		// Anna first leaves a battle against the bot; her next search must still reach the room
+		string bot = Player.Text(a.Send(Player.ToClassic).Send("click Player Auto", "click Player StartAttack", "wait 30").Show(), "Player2");
+		a.Send("click Buttons3 bPlay3", "click Player OnYesQuitFighting", "wait 0.1", "click Buttons3 bPlay3", "wait 1").Send(Player.ToClassic.Skip(4).ToArray())
+			.Send("click Player Auto", "click Player StartAttack", "wait 1").Show();
+		string botRecord = stats.Player(bot);
 		b.Send(Player.ToClassic).Send("click Player Auto", "click Player StartAttack", "wait 1").Show();
 		PlayBoth(a, b, i => Player.TapAll("EnemyBoard", 1).Skip(1).ToArray());
 		string anna = stats.Player("Anna"), boris = stats.Player("Boris");
-		Assert.Equal(new[] { "1", "1" }, new[] { Stats.Field(anna, "totalGames"), Stats.Field(boris, "totalGames") });
+		Assert.Equal(botRecord, stats.Player(bot));
+		Assert.Equal(new[] { "2", "1" }, new[] { Stats.Field(anna, "totalGames"), Stats.Field(boris, "totalGames") });
 		Assert.Equal(1, int.Parse(Stats.Field(anna, "totalWins")) + int.Parse(Stats.Field(boris, "totalWins")));
 		Assert.NotEqual("0", Stats.Field(anna, "totalMadeShots"));
 		Assert.NotEqual("0", Stats.Field(boris, "totalMadeShots"));

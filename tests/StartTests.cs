@@ -20,6 +20,7 @@ public class StartTests {
 
 		s = pl.Send("click Main PersNewsClose", "wait 0.1").Show();
 		Assert.Null(Player.Text(s, "PersonalNews(Clone)"));
+		Assert.Contains("Push => User  Login Ok", Player.Text(pl.Send("click DebugPanel SetActive True").Show(), "Log"));
 	}
 
 	[Fact]

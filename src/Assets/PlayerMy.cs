@@ -196,6 +196,8 @@ public class PlayerMy : MonoBehaviour
 				}
 				Net.s.Player1Green ();
 
+				g.autoBot = -1;
+
 				timeWait = UnityEngine.Random.Range (g.timeWaitMin, g.timeWaitMax) + Time.time;
 				state = 220;
 			}
@@ -1142,8 +1144,7 @@ public class PlayerMy : MonoBehaviour
 		LastX = LastInd % 10;
 		LastY = LastInd / 10;
 		if (g.modeTU == 1) {
-			ShotsInGame++;
-			StatServer.s.SendOnEveryShotBot ((int)(Time.time-TimeStartGame), ShotsInGame);
+			StatServer.s.SendOnEveryShotBot ((int)(Time.time-PlayerBot.s.TimeStartGame), PlayerBot.s.ShotsInGame += 1);
 		}
 		Net.s.SendData (player, cmd.HIT, (byte)LastX, (byte)LastY);
 		p.e [player] [LastInd] = 2000;
@@ -1362,6 +1363,7 @@ public class PlayerMy : MonoBehaviour
 	{
 		oRightPanel.SetActive (false);
 		oEnemyPanel.SetActive (true);
+		PlayerBot.s.StartGame (goFirst_);
 		if (goFirst_) {
 			Go ();
 		} else {
