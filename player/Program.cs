@@ -82,9 +82,11 @@ static class Program {
 	}
 
 	// The event system: the event goes to the first object up from the target that handles it.
+	// A button's label lies on top of it, so the event starts there.
 	static void Pointer(GameObject o, string kind, PointerEventData e) {
 		if (!o.activeInHierarchy) throw new ArgumentException(o.name + " is not shown");
-		for (Transform t = o.transform; t != null; t = t.parent) {
+		if (e.position.x < 0 || e.position.y < 0 || e.position.x > Screen.width || e.position.y > Screen.height) throw new ArgumentException("off the screen");
+		for (Transform t = Label(o) ?? o.transform; t != null; t = t.parent) {
 			bool handled = false;
 			foreach (Component c in t.gameObject.GetComponents<Component>()) {
 				if (kind == "down" && c is IPointerDownHandler d) { d.OnPointerDown(e); handled = true; }
@@ -114,13 +116,13 @@ static class Program {
 			if (o == null || !o.activeInHierarchy) continue;
 			Text text = o.GetComponent<Text>();
 			if (text != null && o.name == "Label" && o.transform.parent.GetComponent<Image>() != null) continue;
-			Transform label = o.transform.childCount > 0 && o.transform.GetChild(0).name == "Label" ? o.transform.GetChild(0) : null;
+			Transform label = Label(o);
 			if (text == null && label != null) text = label.GetComponent<Text>();
 			Image img = o.GetComponent<Image>();
 			InputField input = o.GetComponent<InputField>();
 			Slider slider = o.GetComponent<Slider>();
 			Toggle toggle = o.GetComponent<Toggle>();
-			string what = text != null && text.text != "" ? " \"" + text.text.Replace("\n", " | ") + "\""
+			string what = text != null && text.text != "" ? Colour(text.color) + " \"" + text.text.Replace("\n", " | ") + "\""
 				: input != null ? " [" + input.text + "]"
 				: slider != null ? " = " + slider.value.ToString("0.00", CultureInfo.InvariantCulture)
 				: toggle != null ? (toggle.isOn ? " [x]" : " [ ]")
@@ -130,6 +132,19 @@ static class Program {
 			if (s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
 			Console.WriteLine(o.name + " (" + Math.Round(s.x) + "," + Math.Round(s.y) + ")" + what);
 		}
+		foreach (GameObject o in EngineHost.objects.Where(o => o != null && o.activeInHierarchy))
+			foreach (AudioSource a in o.GetComponents<AudioSource>().Where(a => a.isPlaying))
+				Console.WriteLine("sound " + a.clip.name + " volume " + a.volume.ToString("0.00", CultureInfo.InvariantCulture));
 		Console.WriteLine("==");
+	}
+
+	static Transform Label(GameObject o) {
+		for (int i = 0; i < o.transform.childCount; i++) if (o.transform.GetChild(i).name == "Label") return o.transform.GetChild(i);
+		return null;
+	}
+
+	static string Colour(Color c) {
+		if (c.r == 1 && c.g == 1 && c.b == 1) return "";
+		return " colour " + string.Join(",", new[] { c.r, c.g, c.b }.Select(v => v.ToString("0.##", CultureInfo.InvariantCulture)));
 	}
 }

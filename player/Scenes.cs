@@ -69,11 +69,12 @@ static class Scenes {
 	static MainButtons Buttons(string name, Transform c, PlayerMy pl, out Text rating, out Text news, out Text buy, out Text play, out Text options, bool active = true) {
 		MainButtons b = Add<MainButtons>(name, c, 0, 40, active);
 		b.pl = pl;
-		rating = Btn("Rating", b.transform, 60, 0, "Rating");
+		rating = Btn("Rating", b.transform, 60, 0);
 		news = Btn("News", b.transform, 165, 0);
 		buy = Btn("Arsenal", b.transform, 270, 0);
 		play = Btn("Play", b.transform, 375, 0);
-		options = Btn("Options", b.transform, 480, 0, "Options");
+		options = Btn("Options", b.transform, 480, 0);
+		foreach (Text t in new[] { rating, news, buy, play, options }) t.gameObject.AddComponent<TextButtonColorize>().yellow = true;
 		return b;
 	}
 	static void Buttons(Transform c, out Text news, out Text buy, out Text play) {
@@ -154,7 +155,6 @@ static class Scenes {
 		sc.tCurrentData = Txt("RulesTitle", c, 270, 520);
 		sc.tRules = Txt("Rules", c, 270, 350);
 		Buttons(c, out Text news, out sc.tArsenal, out sc.tPlay);
-		news.text = "News";
 	}
 
 	// === Sc_12: options ===
@@ -173,7 +173,6 @@ static class Scenes {
 		sc.tComments = Txt("CommentsLabel", o, -150, -200);
 		sc.TextOTO = new[] { Add<Toggle>("CommentsOn", o, 0, -200), Add<Toggle>("CommentsOff", o, 120, -200) };
 		Buttons(c, out sc.tNews, out Text buy, out sc.tPlay);
-		buy.text = "Arsenal";
 	}
 
 	// === Sc_13: rating ===
@@ -211,7 +210,6 @@ static class Scenes {
 		EngineHost.buildingAssets = false;
 		sc.oRatingRow = row.gameObject;
 		Buttons(c, out sc.tNews, out Text buy, out sc.tPlay);
-		buy.text = "Arsenal";
 	}
 
 	// === Sc_21: the Arsenal ===
@@ -229,7 +227,6 @@ static class Scenes {
 		sc.oEditorBuy = Img("EditorBuy", c, 270, 480, false);
 		sc.tEditorBuy = Txt("Message", sc.oEditorBuy.transform, 0, 0);
 		Buttons(c, out sc.tNews, out Text buy, out sc.tPlay);
-		buy.text = "Arsenal";
 	}
 
 	// === Sc_3: the battle ===
@@ -252,7 +249,6 @@ static class Scenes {
 		sc.tMode = new[] { Txt("Mode0", c, 150, 860), Txt("Mode1", c, 270, 860), Txt("Mode2", c, 390, 860) };
 		sc.lineGameMode = new[] { (RectTransform)Go("Line0", c, 150, 850).transform, (RectTransform)Go("Line1", c, 390, 850).transform };
 		pl.oMainButtons = Buttons("Buttons", c, pl, out Text rating, out sc.tNews, out sc.tBuy, out Text play, out Text options).gameObject;
-		play.text = "Play";
 		pl.oMainButtons3 = Buttons("Buttons3", c, pl, out rating, out sc.tNews3, out sc.tBuy30, out sc.tPlay3, out options, false).gameObject;
 		sc.tNews30 = Btn("News", pl.oResultPanel.transform, 0, -200);
 
@@ -358,6 +354,10 @@ static class Scenes {
 
 		pl.oButton1 = new[] { Img(n + "Auto", c, 100, 130), Img(n + "AutoOff", c, 100, 130, false) };
 		pl.oButton2 = new[] { Img(n + "Attack", c, 440, 130), Img(n + "AttackOff", c, 440, 130, false) };
+		foreach (GameObject b in new[] { pl.oButton1[0], pl.oButton2[0] }) {	// the image a pressed button shows
+			Img("Pressed", b.transform, 0, 0, false);
+			b.AddComponent<TextureButtonActivate>();
+		}
 		pl.oDontPass = Go(n + "NoPassword", c, 270, 180, false);
 		pl.oPass = Go(n + "PasswordPanel", c, 270, 180, false);
 		pl.pass = Add<InputField>(n + "Password", pl.oPass.transform, 60, 0);

@@ -26,13 +26,14 @@ namespace BattleStats {
 
 		readonly List<Player> players = new List<Player>();
 		readonly List<Message> messages = new List<Message>();
-		readonly string intervalTitle, intervalEndDate;
+		readonly string intervalTitle, intervalEndDate, audioBgPath;
 		HttpListener http;
 
 		public StatsServer(string seedPath) {
 			JsonElement seed = JsonDocument.Parse(File.ReadAllText(seedPath)).RootElement;
 			intervalTitle = seed.GetProperty("interval").GetProperty("title").GetString();
 			intervalEndDate = seed.GetProperty("interval").GetProperty("endDate").GetString();
+			audioBgPath = seed.GetProperty("audioBgPath").GetString();
 			foreach (JsonElement e in seed.GetProperty("players").EnumerateArray()) {
 				var pl = new Player();
 				foreach (JsonProperty f in e.EnumerateObject())
@@ -111,11 +112,11 @@ namespace BattleStats {
 			case "getintervalstatinfo":
 				return Json("{\"error\":\"Ok\",\"intervalStatEndDate\":\"" + intervalEndDate + "\"}");
 			case "getaudiobgpath":
-				return Json("{\"path\":\"bg.wav\"}");
+				return Json("{\"path\":\"" + Esc(audioBgPath) + "\"}");
 			case "time":
 				return Json("{\"time\": \"" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss") + "\"}");
 			}
-			if (path.StartsWith("getblob/")) return SilentWav();
+			if (path == "getblob/" + audioBgPath) return SilentWav();	// the one blob kept: the background clip
 			status = 404;
 			return Json("{\"error\":\"Unknown request\"}");
 		}

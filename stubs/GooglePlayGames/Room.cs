@@ -94,7 +94,7 @@ namespace GooglePlayGames {
 			TcpClient c = peer;
 			peer = null;
 			if (c != null) c.Dispose();
-			events.Enqueue(() => listener.OnLeftRoom());
+			if (listener != null) events.Enqueue(() => listener.OnLeftRoom());	// no room was ever asked for: nobody to tell
 		}
 
 		static void Write(Stream s, string text) { WriteBytes(s, Encoding.UTF8.GetBytes(text)); }

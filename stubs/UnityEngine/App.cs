@@ -68,7 +68,10 @@ namespace UnityEngine {
 			return u.Uri.AbsoluteUri;
 		}
 
+		readonly string url;
+
 		public WWW(string url) {
+			this.url = url;
 			try {
 				HttpResponseMessage r = http.GetAsync(Route(url)).Result;
 				if (!r.IsSuccessStatusCode) error = ((int)r.StatusCode).ToString();
@@ -81,7 +84,7 @@ namespace UnityEngine {
 		}
 
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType type) {
-			var clip = new AudioClip();
+			var clip = new AudioClip { name = Path.GetFileName(new Uri(url).AbsolutePath) };
 			if (bytes.Length >= 44) {
 				int rate = BitConverter.ToInt32(bytes, 24), perSecond = BitConverter.ToInt32(bytes, 28);
 				clip.length = perSecond > 0 ? (bytes.Length - 44) / (float)perSecond : 0;

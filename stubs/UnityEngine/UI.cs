@@ -13,7 +13,8 @@ namespace UnityEngine.UI {
 		public string text = "";
 	}
 	public class Slider : MonoBehaviour {
-		public float value;
+		float v;
+		public float value { get { return v; } set { v = Mathf.Clamp01(value); } }	// within Unity's default range, 0..1
 	}
 	public class Toggle : MonoBehaviour {
 		public bool isOn;
