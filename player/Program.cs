@@ -85,7 +85,7 @@ static class Program {
 	// A button's label lies on top of it, so the event starts there.
 	static void Pointer(GameObject o, string kind, PointerEventData e) {
 		if (!o.activeInHierarchy) throw new ArgumentException(o.name + " is not shown");
-		if (e.position.x < 0 || e.position.y < 0 || e.position.x > Screen.width || e.position.y > Screen.height) throw new ArgumentException("off the screen");
+		if (OffScreen(e.position)) throw new ArgumentException("off the screen");
 		for (Transform t = Label(o) ?? o.transform; t != null; t = t.parent) {
 			bool handled = false;
 			foreach (Component c in t.gameObject.GetComponents<Component>()) {
@@ -129,7 +129,7 @@ static class Program {
 				: img != null && img.enabled ? "" : null;
 			if (what == null) continue;
 			Vector3 s = cam.WorldToScreenPoint(o.transform.position);
-			if (s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
+			if (OffScreen(s)) continue;
 			Console.WriteLine(o.name + " (" + Math.Round(s.x) + "," + Math.Round(s.y) + ")" + what);
 		}
 		foreach (GameObject o in EngineHost.objects.Where(o => o != null && o.activeInHierarchy))
@@ -137,6 +137,8 @@ static class Program {
 				Console.WriteLine("sound " + a.clip.name + " volume " + a.volume.ToString("0.00", CultureInfo.InvariantCulture));
 		Console.WriteLine("==");
 	}
+
+	static bool OffScreen(Vector3 s) { return s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height; }
 
 	static Transform Label(GameObject o) {
 		for (int i = 0; i < o.transform.childCount; i++) if (o.transform.GetChild(i).name == "Label") return o.transform.GetChild(i);
