@@ -20,6 +20,16 @@ public class OnlineTests {
 		return new[] { sa, sb };
 	}
 
+	// Anna and Boris in a tournament duel, each ship dropped at that point of its start zone.
+	static Player[] Duel(Stats stats, string at) {
+		int room = Stats.FreePort();
+		var both = new[] { new Player(stats.Port, "Anna", roomPort: room), new Player(stats.Port, "Boris", roomPort: room) };
+		foreach (Player pl in both)
+			pl.Send(Player.ToClassic.Take(6).ToArray()).Send("click Sc_3 OnMode 1", "wait 1", "down Handle6 80 220", "wait 0.1", "drag Handle6 " + at,
+				"wait 0.1", "up Handle6 " + at, "wait 6", "click Player StartAttack", "wait 1").Show();
+		return both;
+	}
+
 	[Fact]
 	public void ClassicBattleOnlineBetweenTwoPlayers() {
 		using var stats = new Stats();
@@ -44,15 +54,35 @@ public class OnlineTests {
 	[Fact]
 	public void DuelOnlineBetweenTwoPlayers() {
 		using var stats = new Stats();
-		int room = Stats.FreePort();
-		using var a = new Player(stats.Port, "Anna", roomPort: room);
-		using var b = new Player(stats.Port, "Boris", roomPort: room);
-		foreach (Player pl in new[] { a, b })
-			pl.Send(Player.ToClassic.Take(6).ToArray()).Send("click Sc_3 OnMode 1", "wait 1", "down Handle6 80 220", "wait 0.1", "drag Handle6 130 540",
-				"wait 0.1", "up Handle6 130 540", "wait 6", "click Player StartAttack", "wait 1").Show();
+		Player[] duel = Duel(stats, "130 540");
+		using Player a = duel[0], b = duel[1];
 		// the other's ship stands in the mirrored start zone: cells 7..9
 		string[] s = PlayBoth(a, b, i => Enumerable.Range(0, 9).Select(k => (k + i) % 9).Select(c => "up DuelBoard " + (350 + 40 * (c % 3)) + " " + (780 + 40 * (c / 3))).ToArray());
 		Assert.Equal(new[] { "Enemy ship sunk!", "Your ship is sunk!" }, s.Select(x => Player.Text(x, "DuelText")).OrderBy(t => t));
+	}
+
+	[Fact]
+	public void DuelShipsThatCollideCountTheBattleOnceForEach() {
+		using var stats = new Stats();
+		Player[] duel = Duel(stats, "170 580");
+		using Player a = duel[0], b = duel[1];
+		// each fires at its cell 9,0 and moves its ship one cell on the diagonal, till the ships touch
+		string[] s = { "", "" };
+		for (int i = 0; i < 200 && !(Over(s[0]) && Over(s[1])); i++)
+			for (int k = 0; k < 2; k++) {
+				Player pl = k == 0 ? a : b;
+				s[k] = pl.Show();
+				if (Over(s[k])) continue;
+				if (Player.Text(s[k], "DuelText") == "Shoot! 10 sec") pl.Send("up DuelBoard 450 500", "wait 0.1");
+				if (Player.Text(s[k], "DuelText") == "Move your ship! 10 sec") {
+					string[] at = s[k].Split('\n').First(l => l.StartsWith("Deck (")).Split('(', ',', ')');
+					int x = int.Parse(at[1]), y = int.Parse(at[2]);
+					pl.Send("down Handle6 " + x + " " + y, "wait 0.1", "drag Handle6 " + (x + 40) + " " + (y + 40), "wait 0.1", "up Handle6 " + (x + 40) + " " + (y + 40), "wait 0.1");
+				}
+				pl.Send("wait 1");
+			}
+		Assert.Contains("Ships collided!", s.Select(x => Player.Text(x, "DuelText")));
+		Assert.Equal(new[] { "1", "1" }, new[] { "Anna", "Boris" }.Select(n => Stats.Field(stats.Player(n), "totalGames")));
 	}
 
 	[Fact]

@@ -929,7 +929,6 @@ public class PlayerMy : MonoBehaviour
 			oOTOHitMarker.SetActive (true);
 			oOTOHitMarker.transform.localPosition = new Vector3 (OTOx0 + OTOx1 + 1, OTOy0 + OTOy1 + 1, 0) * 0.5f;
 			tOTO1.text = g.s.Label (lala.ShipsCollided);
-			Lose (true);
 			return true;
 		}
 		return false;
