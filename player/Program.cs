@@ -58,8 +58,7 @@ static class Program {
 		int n = 1, i = target.LastIndexOf('#');
 		if (i > 0 && int.TryParse(target.Substring(i + 1), out n)) name = target.Substring(0, i); else n = 1;
 		var all = EngineHost.objects.Where(o => o != null && o.name == name).ToList();
-		var active = all.Where(o => o.activeInHierarchy).ToList();
-		var list = active.Count > 0 ? active : all;
+		var list = all.OrderBy(o => !o.activeInHierarchy).ToList();
 		if (n > list.Count) throw new ArgumentException("no object " + target);
 		return list[n - 1];
 	}
