@@ -29,7 +29,7 @@ public class PersonalNewsBar : MonoBehaviour
         if (Application.loadedLevel == 0) {
             canvas = GameObject.Find("CanvasG");
         }
-        canvas = GameObject.Find("Canvas");
+        else canvas = GameObject.Find("Canvas");
         gameObject.transform.SetParent(canvas.transform, true);
     }
 }

@@ -86,6 +86,22 @@ public class OnlineTests {
 	}
 
 	[Fact]
+	public void DuelWarnsWhenTheOpponentStallsOnItsMove() {
+		using var stats = new Stats();
+		Player[] duel = Duel(stats, "130 540");
+		using Player a = duel[0], b = duel[1];
+		string s = "";
+		for (int i = 0; i < 3; i++) {
+			s = a.Send("wait 1").Show();
+			b.Send("wait 1").Show();
+		}
+		Assert.Equal("Boris", Player.Text(s, "Player2"));
+		// Boris runs no more frames: Anna waits for his move until the battle's time is out
+		s = a.Send("wait 260").Show();
+		Assert.Equal("No connection to the server", Player.Text(s, "Message"));
+	}
+
+	[Fact]
 	public void OnlyTheSamePasswordMeets() {
 		using var stats = new Stats();
 		int room = Stats.FreePort();

@@ -82,10 +82,13 @@ public class RuleTests {
 		var gams = Enumerable.Range(0, 100).Select(i => new Gamer()).ToArray();
 		int max = 0;
 		string title = "";
-		j.ParseGamer100("{\"intervalStatTitle\":\"Winter\",\"error\":\"Ok\",\"players\":[{\"nickname\":\"A\",\"totalWins\":9},{\"nickname\":\"B\",\"totalWins\":3}]}", ref error, ref gams, ref max, ref title);
+		j.ParseGamer100("{\"intervalStatTitle\":\"Winter\",\"error\":\"Ok\",\"players\":[{\"nickname\":\"A\",\"totalWins\":9},{\"nickname\":\"B\",\"totalWins\":3,\"wintofightsT\":42.9}]}", ref error, ref gams, ref max, ref title);
 		Assert.Equal(2, max);
 		Assert.Equal("Winter", title);
 		Assert.Equal(new[] { "A", "B" }, new[] { gams[0].nickname, gams[1].nickname });
-		Assert.Equal(3, gams[1].totalWins);
+		Assert.Equal(new[] { 3, 42 }, new[] { gams[1].totalWins, gams[1].winstofightsT });
+
+		j.ParseGamer100("{\"intervalStatTitle\":\"Spring\",\"error\":\"Ok\",\"players\":[]}", ref error, ref gams, ref max, ref title);
+		Assert.Equal(0, max);
 	}
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -17,6 +18,8 @@ public class StartTests {
 		string me = stats.Player("Player");
 		Assert.Equal("100", Stats.Field(me, "shots"));
 		Assert.StartsWith("kii-", Stats.Field(me, "pushNotificationUid"));
+		// the push server's password is a random one kept on the phone, not one made from the user's name
+		Assert.Matches("^[0-9A-F]{32}$", File.ReadAllText(Path.Combine(pl.Data, "options.txt")).Split(';')[9]);
 
 		s = pl.Send("click Main PersNewsClose", "wait 0.1").Show();
 		Assert.Null(Player.Text(s, "PersonalNews(Clone)"));

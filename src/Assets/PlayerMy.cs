@@ -565,9 +565,6 @@ public class PlayerMy : MonoBehaviour
 			break;
 
 		case 1300: //ход противника		
-			if (t < Time.time) {
-				state = 9998;
-			}
 			timer = p.timer1 [p.TextOTO];
 			TimerOn = true;
 			danger.Begin ();
@@ -576,6 +573,9 @@ public class PlayerMy : MonoBehaviour
 			break;
 
 		case 1310:
+			if (t < Time.time) {
+				state = 9998;
+			}
 			if (Net.s.DataInReady (player, out dataIn)) {
 				switch ((cmd)dataIn [0]) {
 				case cmd.GO:

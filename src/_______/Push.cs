@@ -26,15 +26,20 @@ public class Push : MonoBehaviour {
 
 	//----------------------------------------------
 	public	void	UserRegistration(string name_) {
+		byte[]	secret	= new byte[16];
+		System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
+		string	pass	= System.BitConverter.ToString(secret).Replace("-", "");
 		builder	= KiiUser.BuilderWithName(name_);
 		user	= builder.Build();
 		userRegOk	= false;
-		user.Register(name_.GetHashCode().ToString(), delegate(KiiUser registeredUser, System.Exception e) {
+		user.Register(pass, delegate(KiiUser registeredUser, System.Exception e) {
 			userRegDone	= true;
 			if (e != null) {
 				deb.s.Deb("Push => User registration Error");
 			} else {
 				userRegOk	= true;
+				p.KiiPass	= pass;
+				sFile.SaveOptions();
 				deb.s.Deb("Push => User registration OK");
 			}
 		});
@@ -42,11 +47,15 @@ public class Push : MonoBehaviour {
 
 	//----------------------------------------------
 	public	void	PushRegistration(string name_) {
-		string					pass		= name_.GetHashCode().ToString();
+		string					pass		= p.KiiPass;
 		bool					development	= false;
 		KiiPushInstallation.DeviceType	deviceType	= KiiPushInstallation.DeviceType.ANDROID;
 		deb.s.Deb("Push => Begin Push registration");
 		kiiPushPlugin.RegisterPush (delegate(string pushToken, System.Exception e0) {
+			if (e0 != null) {
+				deb.s.Deb("Push => Push Reg Error");
+				return;
+			}
 			KiiUser.LogIn(name_.Replace(" ","__"), pass, delegate(KiiUser user, System.Exception e1) {
 				if (e1 != null) {
 					deb.s.Deb("Push => User Login Error");
@@ -72,7 +81,7 @@ public class Push : MonoBehaviour {
 	public	void	PushUnRegistration(string name_) {
 		pushUnRegOk		= false;
 		pushUnRegDone	= false;
-		string					pass			= name_.GetHashCode().ToString();
+		string					pass			= p.KiiPass;
 		bool					development		= false;
 		KiiPushInstallation.DeviceType	deviceType	= KiiPushInstallation.DeviceType.ANDROID;
 		deb.s.Deb("Push => Begin UnREg");
@@ -80,10 +89,10 @@ public class Push : MonoBehaviour {
 					pushUnRegDone	= true;
 					if (e0 != null) {
 						deb.s.Deb("Push => UnReg ER");
-						pushUnRegOk	= true;
+						pushUnRegOk	= false;
 					} else {
 						deb.s.Deb("Push => UnReg OK");
-						pushUnRegOk	= false;
+						pushUnRegOk	= true;
 					}
 		});
 	}

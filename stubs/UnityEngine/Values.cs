@@ -54,7 +54,7 @@ namespace UnityEngine {
 	public enum KeyCode { None, Escape }
 
 	public static class Input {
-		public static bool GetKey(KeyCode k) { return EngineHost.heldKey == k; }
+		public static bool GetKeyDown(KeyCode k) { return EngineHost.heldKey == k; }
 	}
 
 	public static class SleepTimeout {

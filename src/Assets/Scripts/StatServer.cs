@@ -134,12 +134,12 @@ public class StatServer: MonoBehaviour {
 					+"&nickName="+Uri.EscapeDataString(nickName)
 					+"&email="+Uri.EscapeDataString(email)
 					+"&appVersion="+appVersion.ToString()
-					+"&osType="+osType
-					+"&osVersion="+osVersion
-					+"&pushNotificationUid="+pushNotificationUid
+					+"&osType="+Uri.EscapeDataString(osType)
+					+"&osVersion="+Uri.EscapeDataString(osVersion)
+					+"&pushNotificationUid="+Uri.EscapeDataString(pushNotificationUid)
 					+"&playService="+Uri.EscapeDataString(playService)
 					+ "&shots=" + shots.ToString()
-					+ "&language=" + language;
+					+ "&language=" + Uri.EscapeDataString(language);
 		Debug.Log("URL Reg = "+url);
 
 		www = new WWW(url);
@@ -418,6 +418,7 @@ public class StatServer: MonoBehaviour {
 	void OnLevelWasLoaded() {
 		if(PersMessagesTrigger) {
 			tPersonal.text=PersMessages;
+			if(oPersonalNewsDubler) Destroy(oPersonalNewsDubler);
 			oPersonalNewsDubler=Instantiate(oPersonalNews) as GameObject;
 			oPersonalNewsDubler.SetActive(true);
 			GameObject go=GameObject.Find("Canvas");
@@ -426,6 +427,7 @@ public class StatServer: MonoBehaviour {
 
 		if(WarningShotsTrigger>0) {
 			tWarningShots.text=sWarningShots;
+			if(oWarningShotsDubler) Destroy(oWarningShotsDubler);
 			oWarningShotsDubler=Instantiate(oWarningShots) as GameObject;
 			oWarningShotsDubler.SetActive(true);
 			GameObject go=GameObject.Find("Canvas");

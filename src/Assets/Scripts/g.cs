@@ -77,7 +77,7 @@ public class g : MonoBehaviour {
 
 	void Update () {
 		debI++;
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			OnQuit();
 			Application.Quit();    
 		}

@@ -19,6 +19,7 @@ public class p {
 	public static float MusicVolumeSc3=0.5f;
 	public static int TextOTO=1;				// 1- comments on
 	public static int[] Messages=new int[4];	// messages already seen, by type+2*common
+	public static string KiiPass="";			// the push server's password, made at random when its user registers
 
 // === STATE ================
 	public static bool passwordTrig;

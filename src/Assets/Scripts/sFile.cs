@@ -15,6 +15,7 @@ public class sFile {
 		p.SightOffset.y=float.Parse(v[3], CultureInfo.InvariantCulture);
 		p.TextOTO=int.Parse(v[4]);
 		for(int i=0; i<4; i++) p.Messages[i]=int.Parse(v[5+i]);
+		if(v.Length>9) p.KiiPass=v[9];
 		return true;
 	}
 
@@ -22,6 +23,7 @@ public class sFile {
 		string s_=string.Join(";", Sound.vMusicOpt.ToString(CultureInfo.InvariantCulture), Sound.vSoundsOpt.ToString(CultureInfo.InvariantCulture),
 			p.SightOffset.x.ToString(CultureInfo.InvariantCulture), p.SightOffset.y.ToString(CultureInfo.InvariantCulture), p.TextOTO);
 		for(int i=0; i<4; i++) s_+=";"+p.Messages[i];
+		s_+=";"+p.KiiPass;
 		File.WriteAllText(FileName(), s_);
 	}
 }

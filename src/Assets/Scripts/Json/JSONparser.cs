@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class JSONparser 
@@ -82,13 +83,13 @@ public class JSONparser
 				case "totalPlayTime"	: gam_.totalPlayTime=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalWins"		: gam_.totalWins=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalGames"		: gam_.totalGames=Convert.ToInt32(ReadValue());	break;//	0
-				case "wintofights"		: gam_.winstofights=Convert.ToInt32(ReadValue());	break;//	0.0
+				case "wintofights"		: gam_.winstofights=(int)Convert.ToDouble(ReadValue(), CultureInfo.InvariantCulture);	break;//	0.0
 				case "totalLosesT"		: gam_.totalLosesT=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalMadeShotsT"	: gam_.totalMadeShotsT=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalPlayTimeT"	: gam_.totalPlayTimeT=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalWinsT"		: gam_.totalWinsT=Convert.ToInt32(ReadValue());	break;//	0
 				case "totalGamesT"		: gam_.totalGamesT=Convert.ToInt32(ReadValue());	break;//	0
-				case "wintofightsT"		: gam_.winstofightsT=Convert.ToInt32(ReadValue());	break;//	0.0
+				case "wintofightsT"		: gam_.winstofightsT=(int)Convert.ToDouble(ReadValue(), CultureInfo.InvariantCulture);	break;//	0.0
 				default: ReadValue(); break;
 				}
 		}
@@ -113,6 +114,7 @@ public class JSONparser
 //----------
 	string PlayerParse100(ref Gamer[] gams_){ig=0;
 			while(jsonAll[i]!='['){i++;	if(i>=jsonAll.Length){return "End Error";}}
+			i++;	if(i>=jsonAll.Length){return "End Error";}
 			while(jsonAll[i]!=']'){
 				PlayerParse(ref gams_[ig]);
 				ig++;
@@ -159,6 +161,7 @@ public class JSONparser
 //----------
 	string ParseMesagesToString(){ig=0;
 			while(jsonAll[i]!='['){i++;	if(i>=jsonAll.Length){return "End Error";}}
+			i++;	if(i>=jsonAll.Length){return "End Error";}
 			while(jsonAll[i]!=']'){
 				ParseOneMessage();
 				ig++;
