@@ -320,7 +320,7 @@ using UnityEngine.UI;
         PlayGamesPlatform.Instance.RealTime.CreateQuickGame(1, 1, a, s);
          deb.s.Deb("PASSWORD = " + ((int)a).ToString());
         state = 18;
-        Diag(g.s.Label(lala.Searching));
+        Diag(g.s.Label(LabelId.Searching));
     }
     // Заполнение
     public void OnRoomSetupProgress(float percent) {
@@ -340,7 +340,7 @@ using UnityEngine.UI;
             }
             if (state == 18) {
                 state = 20;
-                Diag(g.s.Label(lala.Ready));
+                Diag(g.s.Label(LabelId.Ready));
                 t = Time.time + 2;
                 tPlayer1.color = Color.green;
             }

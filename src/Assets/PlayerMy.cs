@@ -120,7 +120,7 @@ public class PlayerMy : MonoBehaviour
 			}
 			oPanelOTO.SetActive (true);
 			oPanelOTOZoneStart.SetActive (true);
-			tOTO1.text = g.s.Label (lala.PlaceShip);
+			tOTO1.text = g.s.Label (LabelId.PlaceShip);
 			if (p.TextOTO == 0) {
 				tOTO1.gameObject.SetActive (false);
 			}
@@ -295,7 +295,7 @@ public class PlayerMy : MonoBehaviour
 
 		case 260:
 			if (StatServer.s.GetGamerOk () == "Ok") {
-				Net.s.Diag (g.s.Label (lala.Ready));
+				Net.s.Diag (g.s.Label (LabelId.Ready));
 				state = 270;
 			} else if (t < Time.time) {
 				state = 9998;
@@ -523,7 +523,7 @@ public class PlayerMy : MonoBehaviour
 
 
 		case 1250:
-			Net.s.Diag (g.s.Label(lala.Ready));
+			Net.s.Diag (g.s.Label(LabelId.Ready));
 			if (g.s.editorBot0) {
 				g.autoBot = 0;
 				StatServer.s.bot.nickname = "Bot0";
@@ -568,7 +568,7 @@ public class PlayerMy : MonoBehaviour
 			timer = p.timer1 [p.TextOTO];
 			TimerOn = true;
 			danger.Begin ();
-			tOTO1.text = g.s.Label (lala.EnemyMove);
+			tOTO1.text = g.s.Label (LabelId.EnemyMove);
 			state = 1310;
 			break;
 
@@ -601,7 +601,7 @@ public class PlayerMy : MonoBehaviour
 		case 1320:
 			if (missile.IsMissileFinish ()) {
 				if (LastX == OTOx0 && LastY == OTOy0) {
-					tOTO1.text = g.s.Label (lala.YouSunk);
+					tOTO1.text = g.s.Label (LabelId.YouSunk);
 					oOTOHitMarker.GetComponent<FlashOn> ().FlashBegin ();
 					oOTOHitMarker.transform.localPosition = new Vector3 (OTOx0 + 0.5f, OTOy0 + 0.5f, 0);
 					Lose (false);
@@ -616,7 +616,7 @@ public class PlayerMy : MonoBehaviour
 			timer = p.timer1 [p.TextOTO];
 			TimerOn = true;
 			HitOn = true;
-			tOTO1.text = g.s.Label (lala.Shut10sec);
+			tOTO1.text = g.s.Label (LabelId.Shut10sec);
 			oPanelOTOZone.SetActive (true);
 			oPanelOTOZone.transform.localPosition = new Vector3 (OTOx2 + 0.5f, OTOy2 + 0.5f, 0);
 			state = 1405;
@@ -686,7 +686,7 @@ public class PlayerMy : MonoBehaviour
 		case 1440:
 			timer = p.timer1 [p.TextOTO];
 			TimerOn = true;
-			tOTO1.text = g.s.Label (lala.Move10sec);
+			tOTO1.text = g.s.Label (LabelId.Move10sec);
 			oPanelOTOZone.SetActive (true);
 			oPanelOTOZone.transform.position = ships [6].ship.transform.position;
 			ships [6].ActivateForMoveInMode1 ();
@@ -868,7 +868,7 @@ public class PlayerMy : MonoBehaviour
 			if (!UnityEngine.Application.isEditor) {
 				Net.s.NewMatch ();
 			} else {
-				Net.s.Diag (g.s.Label (lala.Searching));
+				Net.s.Diag (g.s.Label (LabelId.Searching));
 			}
 			if (g.mode == 0) {
 				state = 200;
@@ -909,13 +909,13 @@ public class PlayerMy : MonoBehaviour
 			ShowEnemyShipMode1 ();
 			oOTOHitMarker.SetActive (true);
 			oOTOHitMarker.transform.localPosition = new Vector3 (OTOx0 + OTOx1 + 1, OTOy0 + OTOy1 + 1, 0) * 0.5f;
-			tOTO1.text = g.s.Label (lala.ShipsCollided);
+			tOTO1.text = g.s.Label (LabelId.ShipsCollided);
 			Lose (true);
 		} else {
 			timer = p.timer;
 			TimerOn = true;
 			HitOn = true;
-			tOTO1.text = g.s.Label (lala.Shut10sec);
+			tOTO1.text = g.s.Label (LabelId.Shut10sec);
 			state = 1400;		
 		}
 	}
@@ -928,7 +928,7 @@ public class PlayerMy : MonoBehaviour
 			ShowEnemyShipMode1 ();
 			oOTOHitMarker.SetActive (true);
 			oOTOHitMarker.transform.localPosition = new Vector3 (OTOx0 + OTOx1 + 1, OTOy0 + OTOy1 + 1, 0) * 0.5f;
-			tOTO1.text = g.s.Label (lala.ShipsCollided);
+			tOTO1.text = g.s.Label (LabelId.ShipsCollided);
 			return true;
 		}
 		return false;
@@ -1080,7 +1080,7 @@ public class PlayerMy : MonoBehaviour
 
 		OTOx1 = 9 - dataIn [1];
 		OTOy1 = 9 - dataIn [2];
-		tOTO1.text = g.s.Label (lala.EnemySunk);
+		tOTO1.text = g.s.Label (LabelId.EnemySunk);
 		oPanelOTOShipEnemy.GetComponent<FlashOn> ().FlashBegin ();
 		oPanelOTOShipEnemy.transform.localPosition = new Vector3 (OTOx1 + 0.5f, OTOy1 + 0.5f, 0);
 		oOTOHitMarker.GetComponent<FlashOn> ().FlashBegin ();

@@ -30,14 +30,14 @@ public class Sc_11 : MonoBehaviour {
 	void Start () {
 		g.s.CanvasOn();
 		Camera.main.orthographicSize	= p.CameraSize;
-		tPlay.text		= g.s.Label(lala.Play);
-		tArsenal.text	= g.s.Label(lala.Arsenal);
-		tTimer.text		= g.s.Label(lala.ShotTimer);
-		tShots.text		= g.s.Label(lala.NumberOfShots);
-		tBreakingNews.text	= g.s.Label(lala.BreakingNews);
-		tCurrentData.text	= g.s.Label(lala.CurrentData);
-		tRules.text		= g.s.Label(lala.PleaseWait);
-		tNews.text		= g.s.Label(lala.PleaseWait);
+		tPlay.text		= g.s.Label(LabelId.Play);
+		tArsenal.text	= g.s.Label(LabelId.Arsenal);
+		tTimer.text		= g.s.Label(LabelId.ShotTimer);
+		tShots.text		= g.s.Label(LabelId.NumberOfShots);
+		tBreakingNews.text	= g.s.Label(LabelId.BreakingNews);
+		tCurrentData.text	= g.s.Label(LabelId.CurrentData);
+		tRules.text		= g.s.Label(LabelId.PleaseWait);
+		tNews.text		= g.s.Label(LabelId.PleaseWait);
 		t	= Time.time + p.serverTime;
 	}
 	

@@ -26,13 +26,13 @@ public class Sc_12_options : MonoBehaviour, IPointerUpHandler {
 		music.value		= Sound.vMusicOpt;
 		sound.value		= Sound.vSoundsOpt;
 		oFinger.transform.position	= tSight.position - new Vector3(p.SightOffset.x, p.SightOffset.y, 0f);
-		tTimer.text		= g.s.Label(lala.ShotTimer);
-		tShots.text		= g.s.Label(lala.NumberOfShots);
-		tPlay.text		= g.s.Label(lala.Play);
-		tNews.text		= g.s.Label(lala.News);
-		tMusic.text		= g.s.Label(lala.Music);
-		tSound.text		= g.s.Label(lala.Sounds);
-		tComments.text	= g.s.Label(lala.Comments);
+		tTimer.text		= g.s.Label(LabelId.ShotTimer);
+		tShots.text		= g.s.Label(LabelId.NumberOfShots);
+		tPlay.text		= g.s.Label(LabelId.Play);
+		tNews.text		= g.s.Label(LabelId.News);
+		tMusic.text		= g.s.Label(LabelId.Music);
+		tSound.text		= g.s.Label(LabelId.Sounds);
+		tComments.text	= g.s.Label(LabelId.Comments);
 		TextOTO[0].isOn	= p.TextOTO == 1;
 		TextOTO[1].isOn	= p.TextOTO == 0;
 	}

@@ -29,12 +29,12 @@ public class Sc_13 : MonoBehaviour {
 			oColumnButton[i].SetColor(new Color(1f,1f,1f,0f));
 		}
 		Camera.main.orthographicSize	= p.CameraSize;
-		tTimer.text			= g.s.Label(lala.ShotTimer);
-		tShots.text			= g.s.Label(lala.NumberOfShots);
-		tPlay.text			= g.s.Label(lala.Play);
-		tNews.text			= g.s.Label(lala.News);
-		tLeaderboard.text	= g.s.Label(lala.Leaderboard);
-		title.text			= g.s.Label(lala.Top100);
+		tTimer.text			= g.s.Label(LabelId.ShotTimer);
+		tShots.text			= g.s.Label(LabelId.NumberOfShots);
+		tPlay.text			= g.s.Label(LabelId.Play);
+		tNews.text			= g.s.Label(LabelId.News);
+		tLeaderboard.text	= g.s.Label(LabelId.Leaderboard);
+		title.text			= g.s.Label(LabelId.Top100);
 		SortByVictory();
 	}
 	

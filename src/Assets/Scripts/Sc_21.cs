@@ -16,11 +16,11 @@ public class Sc_21: MonoBehaviour {
 	//-------------------------------
 	void Start () {
 		Camera.main.orthographicSize	= p.CameraSize;
-		tTimer.text		= g.s.Label(lala.ShotTimer);
-		tShots.text		= g.s.Label(lala.NumberOfShots);
-		tPlay.text		= g.s.Label(lala.Play);
-		tNews.text		= g.s.Label(lala.News);
-		tArsenal.text	= g.s.Label(lala.Arsenal);
+		tTimer.text		= g.s.Label(LabelId.ShotTimer);
+		tShots.text		= g.s.Label(LabelId.NumberOfShots);
+		tPlay.text		= g.s.Label(LabelId.Play);
+		tNews.text		= g.s.Label(LabelId.News);
+		tArsenal.text	= g.s.Label(LabelId.Arsenal);
 		for (int i = 0; i < 5; i++) {
 			tBuys[i].text	= sBuys[2*i+g.lang];
 		}

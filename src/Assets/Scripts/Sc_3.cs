@@ -87,15 +87,15 @@ public class Sc_3 : MonoBehaviour
 			oPanelModeTU.SetActive(false);
 			if(g.modeTU == 0)
 			{
-				tMode[0].text = g.s.Label(lala.Tutorial);
+				tMode[0].text = g.s.Label(LabelId.Tutorial);
 				tMode[1].text = "-";
-				tMode[2].text = g.s.Label(lala.Duel);
+				tMode[2].text = g.s.Label(LabelId.Duel);
 			}
 			else
 			{
-				tMode[0].text = g.s.Label(lala.Tournament);
+				tMode[0].text = g.s.Label(LabelId.Tournament);
 				tMode[1].text = "-";
-				tMode[2].text = g.s.Label(lala.Duel);
+				tMode[2].text = g.s.Label(LabelId.Duel);
 			}
 		}
 		else
@@ -110,51 +110,51 @@ public class Sc_3 : MonoBehaviour
 			lineGameMode[1].localScale = new Vector3(0.94f, 1.0f, 1.0f);
 		}
 
-		tTimer.text = g.s.Label(lala.ShotTimer);
-		tShots.text = g.s.Label(lala.NumberOfShots);
-		tBuy.text = g.s.Label(lala.Arsenal);
-		tNews.text = g.s.Label(lala.News);
-		tPlay3.text = g.s.Label(lala.Play);
-		tNews3.text = g.s.Label(lala.News);
-		tNews30.text = g.s.Label(lala.News);
-		tBuy30.text = g.s.Label(lala.Arsenal);
-		tAuto.text = g.s.Label(lala.Auto);
-		tAttack.text = g.s.Label(lala.Attack);
-		tPassword.text = g.s.Label(lala.Password);
+		tTimer.text = g.s.Label(LabelId.ShotTimer);
+		tShots.text = g.s.Label(LabelId.NumberOfShots);
+		tBuy.text = g.s.Label(LabelId.Arsenal);
+		tNews.text = g.s.Label(LabelId.News);
+		tPlay3.text = g.s.Label(LabelId.Play);
+		tNews3.text = g.s.Label(LabelId.News);
+		tNews30.text = g.s.Label(LabelId.News);
+		tBuy30.text = g.s.Label(LabelId.Arsenal);
+		tAuto.text = g.s.Label(LabelId.Auto);
+		tAttack.text = g.s.Label(LabelId.Attack);
+		tPassword.text = g.s.Label(LabelId.Password);
 		if(g.modeTU == 1)
 		{
-			tTemporarilyUnavailable.text = g.s.Label(lala.NoPassInTournament);
+			tTemporarilyUnavailable.text = g.s.Label(LabelId.NoPassInTournament);
 		}
 		else
 		{
-			tTemporarilyUnavailable.text = g.s.Label(lala.TemporarilyUnavailable);
+			tTemporarilyUnavailable.text = g.s.Label(LabelId.TemporarilyUnavailable);
 		}
 
-		tForPrivateGame.text = g.s.Label(lala.ForPrivateGame);
+		tForPrivateGame.text = g.s.Label(LabelId.ForPrivateGame);
 
-		tVictory.text = g.s.Label(lala.Victory);
-		tDefeat.text = g.s.Label(lala.Defeat);
+		tVictory.text = g.s.Label(LabelId.Victory);
+		tDefeat.text = g.s.Label(LabelId.Defeat);
 
-		tWGameTime.text = g.s.Label(lala.WGameTime);
-		tWShots.text = g.s.Label(lala.WShots);
-		tWWins.text = g.s.Label(lala.WWins);
-		tWTotalShots.text = g.s.Label(lala.WTotalShots);
-		tWTotalGames.text = g.s.Label(lala.WTotalGames);
+		tWGameTime.text = g.s.Label(LabelId.WGameTime);
+		tWShots.text = g.s.Label(LabelId.WShots);
+		tWWins.text = g.s.Label(LabelId.WWins);
+		tWTotalShots.text = g.s.Label(LabelId.WTotalShots);
+		tWTotalGames.text = g.s.Label(LabelId.WTotalGames);
 
-		tWarningTitle.text = g.s.Label(lala.Attention);
-		tWarningMessage.text = g.s.Label(lala.LeaveBattle);
-		tYes.text = g.s.Label(lala.Yes);
-		tNo.text = g.s.Label(lala.No);
+		tWarningTitle.text = g.s.Label(LabelId.Attention);
+		tWarningMessage.text = g.s.Label(LabelId.LeaveBattle);
+		tYes.text = g.s.Label(LabelId.Yes);
+		tNo.text = g.s.Label(LabelId.No);
 
-		tGameMode.text = g.s.Label(lala.GameMode);
-		tClassic.text = g.s.Label(lala.Classic);
-		tDuel.text = g.s.Label(lala.Duel);
-		tInSettings.text = g.s.Label(lala.InSettings);
+		tGameMode.text = g.s.Label(LabelId.GameMode);
+		tClassic.text = g.s.Label(LabelId.Classic);
+		tDuel.text = g.s.Label(LabelId.Duel);
+		tInSettings.text = g.s.Label(LabelId.InSettings);
 
-		tGameModeTU.text = g.s.Label(lala.GameMode);
-		tTutorial.text = g.s.Label(lala.Tutorial);
-		tTournament.text = g.s.Label(lala.Tournament);
-		tInSettingsTU.text = g.s.Label(lala.InSettingsTU1);
+		tGameModeTU.text = g.s.Label(LabelId.GameMode);
+		tTutorial.text = g.s.Label(LabelId.Tutorial);
+		tTournament.text = g.s.Label(LabelId.Tournament);
+		tInSettingsTU.text = g.s.Label(LabelId.InSettingsTU1);
 
 		StatServer.s.GetIntervalStatInfo();
 	}
@@ -187,7 +187,7 @@ public class Sc_3 : MonoBehaviour
 
 		case 1000:
 			t = Time.time + 5.0f;
-			tInSettingsTU.text = g.s.Label(lala.InSettingsTU1);
+			tInSettingsTU.text = g.s.Label(LabelId.InSettingsTU1);
 			state = 1100;
 			break;
 
@@ -195,7 +195,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettingsTU.text = g.s.Label(lala.InSettingsTU2);
+				tInSettingsTU.text = g.s.Label(LabelId.InSettingsTU2);
 				state = 1200;
 			}
 			break;
@@ -204,7 +204,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettingsTU.text = g.s.Label(lala.InSettingsTU3);
+				tInSettingsTU.text = g.s.Label(LabelId.InSettingsTU3);
 				state = 1300;
 			}
 			break;
@@ -213,14 +213,14 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettingsTU.text = g.s.Label(lala.InSettingsTU1);
+				tInSettingsTU.text = g.s.Label(LabelId.InSettingsTU1);
 				state = 1100;
 			}
 			break;
 
 		case 2000:
 			t = Time.time + 5.0f;
-			tInSettings.text = g.s.Label(lala.InSettings1);
+			tInSettings.text = g.s.Label(LabelId.InSettings1);
 			state = 2100;
 			break;
 		
@@ -228,7 +228,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettings.text = g.s.Label(lala.InSettings2);
+				tInSettings.text = g.s.Label(LabelId.InSettings2);
 				state = 2200;
 			}
 			break;
@@ -237,7 +237,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettings.text = g.s.Label(lala.InSettings3);
+				tInSettings.text = g.s.Label(LabelId.InSettings3);
 				state = 2300;
 			}
 			break;
@@ -246,7 +246,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettings.text = g.s.Label(lala.InSettings4);
+				tInSettings.text = g.s.Label(LabelId.InSettings4);
 				state = 2400;
 			}
 			break;
@@ -255,7 +255,7 @@ public class Sc_3 : MonoBehaviour
 			if(t < Time.time)
 			{
 				t = Time.time + 5.0f;
-				tInSettings.text = g.s.Label(lala.InSettings1);
+				tInSettings.text = g.s.Label(LabelId.InSettings1);
 				state = 2100;
 			}
 			break;
@@ -270,15 +270,15 @@ public class Sc_3 : MonoBehaviour
 			oPanelMode.SetActive(false);
 			if(g.modeTU == 0)
 			{
-				tMode[0].text = g.s.Label(lala.Tutorial);
+				tMode[0].text = g.s.Label(LabelId.Tutorial);
 				tMode[1].text = "-";
-				tMode[2].text = g.s.Label(lala.Classic);
+				tMode[2].text = g.s.Label(LabelId.Classic);
 			}
 			else
 			{
-				tMode[0].text = g.s.Label(lala.Tournament);
+				tMode[0].text = g.s.Label(LabelId.Tournament);
 				tMode[1].text = "-";
-				tMode[2].text = g.s.Label(lala.Classic);
+				tMode[2].text = g.s.Label(LabelId.Classic);
 			}
 			Net.s.pl.state = 100;
 		}
@@ -298,7 +298,7 @@ public class Sc_3 : MonoBehaviour
 		{
 			g.modeTU = 0;
 			oPanelModeTU.SetActive(false);
-			tTemporarilyUnavailable.text = g.s.Label(lala.TemporarilyUnavailable);
+			tTemporarilyUnavailable.text = g.s.Label(LabelId.TemporarilyUnavailable);
 			g.s.SetShots();
 			state = 2000;
 		}
@@ -308,7 +308,7 @@ public class Sc_3 : MonoBehaviour
 			{
 				g.modeTU = 1;
 				oPanelModeTU.SetActive(false);
-				tTemporarilyUnavailable.text = g.s.Label(lala.NoPassInTournament);
+				tTemporarilyUnavailable.text = g.s.Label(LabelId.NoPassInTournament);
 				g.s.SetShots();
 				state = 2000;
 			}

@@ -43,10 +43,10 @@ public class StatServer: MonoBehaviour {
 
 	void Start() {
 		for(int i=0; i<100; i++) gams[i]=new Gamer();
-		tPersonalMessageTitle.text=g.s.Label(lala.PersonalMessage);
-		tWarningShotsTitle.text=g.s.Label(lala.Attention);
-		tWarningConnectionTitle.text=g.s.Label(lala.Attention);
-		tWarningConnection.text=g.s.Label(lala.NoConnection);
+		tPersonalMessageTitle.text=g.s.Label(LabelId.PersonalMessage);
+		tWarningShotsTitle.text=g.s.Label(LabelId.Attention);
+		tWarningConnectionTitle.text=g.s.Label(LabelId.Attention);
+		tWarningConnection.text=g.s.Label(LabelId.NoConnection);
 	}
 
 	void Update () {

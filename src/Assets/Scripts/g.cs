@@ -144,7 +144,7 @@ public class g : MonoBehaviour {
 	}
 
 // === LOCALIZATION ===
-	public string Label(lala lala_) {
-		return label[2*(int)lala_+lang].Replace('|','\n');
+	public string Label(LabelId id_) {
+		return label[2*(int)id_+lang].Replace('|','\n');
 	}
 }
