@@ -298,8 +298,7 @@ using UnityEngine.UI;
 
         inBuf[0].Reset();
         inBuf[1].Reset();
-        string pass;
-        pass = pl.pass.text;
+        string pass = pl.pass.text;
         p.passwordTrig = pass != "";
         if (g.mode == 1) {
             pass = "OTO_MODE" + pass;
@@ -439,7 +438,7 @@ using UnityEngine.UI;
     }
     public void Exit() {
         if (state>15) {
-            if (!UnityEngine.Application.isEditor) {
+            if (!Application.isEditor) {
                 PlayGamesPlatform.Instance.RealTime.LeaveRoom();
             }
         }

@@ -63,12 +63,12 @@ public class PlayerBot : MonoBehaviour {
                 }
                 break;           
             case 1400:             // Первый раз мы ходим первые
-                t = Time.time + 5 + UnityEngine.Random.Range(0.1f, 2f);
+                t = Time.time + 5 + Random.Range(0.1f, 2f);
                 state = 1405;
                 break;
             case 1405:
                 if (t < Time.time) {
-                    t = Time.time + LaunchRocketTime() + 5 + UnityEngine.Random.Range(0.1f, 2f);
+                    t = Time.time + LaunchRocketTime() + 5 + Random.Range(0.1f, 2f);
                     state = 1420;
                 }
                 break;
@@ -116,8 +116,8 @@ public class PlayerBot : MonoBehaviour {
         ShotsInGame = 0;
         if (g.mode == 1) {
             // начальные точки коррабля бота.
-            OTOx0 = UnityEngine.Random.Range(0, 3);
-            OTOy0 = UnityEngine.Random.Range(0, 3);
+            OTOx0 = Random.Range(0, 3);
+            OTOy0 = Random.Range(0, 3);
             OTOx1 = 8;
             OTOy1 = 8;
             OTOx2 = 8;
@@ -152,8 +152,8 @@ public class PlayerBot : MonoBehaviour {
     }
 
     void LaunchRocket() {
-        int x = OTOx2 + UnityEngine.Random.Range(-1, 2);
-        int y = OTOy2 + UnityEngine.Random.Range(-1, 2);
+        int x = OTOx2 + Random.Range(-1, 2);
+        int y = OTOy2 + Random.Range(-1, 2);
         if (x < 0) x = 0;
         if (y < 0) y = 0;
         if (x > 9) x = 9;
@@ -163,8 +163,8 @@ public class PlayerBot : MonoBehaviour {
 
     }
     float LaunchRocketTime() {
-        int x = OTOx2 + UnityEngine.Random.Range(-1, 2);
-        int y = OTOy2 + UnityEngine.Random.Range(-1, 2);
+        int x = OTOx2 + Random.Range(-1, 2);
+        int y = OTOy2 + Random.Range(-1, 2);
         if (x < 0) x = 0;
         if (y < 0) y = 0;
         if (x > 9) x = 9;
@@ -178,8 +178,8 @@ public class PlayerBot : MonoBehaviour {
     void MoveShip1() {
         int x, y;
         do {
-            x = OTOx0 + UnityEngine.Random.Range(-1, 2);
-            y = OTOy0 + UnityEngine.Random.Range(-1, 2);
+            x = OTOx0 + Random.Range(-1, 2);
+            y = OTOy0 + Random.Range(-1, 2);
         } while (x < 0||x>9||y<0||y>9);
         OTOx0 = x;
         OTOy0 = y;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using System.Text;
 using UnityEngine.UI;
 
@@ -198,7 +197,7 @@ public class PlayerMy : MonoBehaviour
 
 				g.autoBot = -1;
 
-				timeWait = UnityEngine.Random.Range (g.timeWaitMin, g.timeWaitMax) + Time.time;
+				timeWait = Random.Range (g.timeWaitMin, g.timeWaitMax) + Time.time;
 				state = 220;
 			}
 			break;
@@ -215,8 +214,8 @@ public class PlayerMy : MonoBehaviour
 			// ----------- определить фамилии и очередность ------------	
 
 		case 221:// -------------узнать ник соперника-------------
-			Net.s.SetNamePlayer1 (((IUserProfile)Social.localUser).userName);
-			byte[] data = System.Text.Encoding.UTF8.GetBytes (((IUserProfile)Social.localUser).userName);
+			Net.s.SetNamePlayer1 (Social.localUser.userName);
+			byte[] data = Encoding.UTF8.GetBytes (Social.localUser.userName);
 			byte[] data2 = new byte[data.Length + 1];
 			data2 [0] = 13;
 			for (int i = 0; i < data.Length; i++) {
@@ -229,8 +228,7 @@ public class PlayerMy : MonoBehaviour
 		case 222://-----------------------------узнать ник соперника------------------------------ 
 			if (Net.s.DataInReady (player, out dataIn)) {
 				if (dataIn [0] == 13) {
-					string st = string.Empty;
-					st = System.Text.Encoding.UTF8.GetString (dataIn, 1, dataIn.Length - 1);
+					string st = Encoding.UTF8.GetString (dataIn, 1, dataIn.Length - 1);
 					Net.s.SetNamePlayer2 (st);
 					state = 223;
 				} else {
@@ -241,8 +239,8 @@ public class PlayerMy : MonoBehaviour
 			break;
 
 		case 223://--------------------------------------кто первый-------------------------------
-			MyRand = (byte)UnityEngine.Random.Range (0, 256);
-			Net.s.SendData (player, (byte)10, MyRand, (byte)0);
+			MyRand = (byte)Random.Range (0, 256);
+			Net.s.SendData (player, 10, MyRand, 0);
 			state = 224;
 			break;
 
@@ -286,7 +284,7 @@ public class PlayerMy : MonoBehaviour
 				StatServer.s.bot.nickname = "Bot0";
 				state = 270;
 			} else {
-				g.autoBot = UnityEngine.Random.Range (1, g.botNum + 1);
+				g.autoBot = Random.Range (1, g.botNum + 1);
 				StatServer.s.GetGamer (StatServer.s.bot, (601000 + g.autoBot).ToString ());
 				t = Time.time + p.serverTime;
 				state = 260;
@@ -309,7 +307,7 @@ public class PlayerMy : MonoBehaviour
 			TimeStartGame = Time.time;
 			ShotsInGame = 0;
 			Sound.s.PlayLoadClip ();
-			if (UnityEngine.Random.value >= 0.5f) {
+			if (Random.value >= 0.5f) {
 				TimeStartGame = Time.time;
 				ShotsInGame = 0;
 				Go ();
@@ -392,10 +390,10 @@ public class PlayerMy : MonoBehaviour
 				state = 300;
 				HitOn = false;
 				sight.Off ();
-				Net.s.SendData (player, cmd.GO, (byte)0, (byte)0); 
+				Net.s.SendData (player, cmd.GO, 0, 0); 
 			}
 			if (player == 1) {	      
-				t = Time.time + UnityEngine.Random.Range (3, 10);
+				t = Time.time + Random.Range (3, 10);
 				state = 410;
 			}
 			break;
@@ -441,7 +439,7 @@ public class PlayerMy : MonoBehaviour
 
 			g.autoBot = -1;
 
-			timeWait = UnityEngine.Random.Range (g.timeWaitMin, g.timeWaitMax) + Time.time;
+			timeWait = Random.Range (g.timeWaitMin, g.timeWaitMax) + Time.time;
 			state = 1220;
 			break;
 
@@ -457,8 +455,8 @@ public class PlayerMy : MonoBehaviour
 			// ----------- определить фамилии и очередность ------------	
 
 		case 1221:// -------------узнать ник соперника-------------
-			Net.s.SetNamePlayer1 (((IUserProfile)Social.localUser).userName);
-			data = System.Text.Encoding.UTF8.GetBytes (((IUserProfile)Social.localUser).userName);
+			Net.s.SetNamePlayer1 (Social.localUser.userName);
+			data = Encoding.UTF8.GetBytes (Social.localUser.userName);
 			data2 = new byte[data.Length + 1];
 			data2 [0] = 13;
 			for (int i = 0; i < data.Length; i++) {
@@ -471,8 +469,7 @@ public class PlayerMy : MonoBehaviour
 		case 1222://-----------------------------узнать ник соперника------------------------------ 
 			if (Net.s.DataInReady (player, out dataIn)) {
 				if (dataIn [0] == 13) {
-					string st = string.Empty;
-					st = System.Text.Encoding.UTF8.GetString (dataIn, 1, dataIn.Length - 1);
+					string st = Encoding.UTF8.GetString (dataIn, 1, dataIn.Length - 1);
 					Net.s.SetNamePlayer2 (st);
 					state = 1223;
 				} else {
@@ -483,8 +480,8 @@ public class PlayerMy : MonoBehaviour
 			break;
 
 		case 1223://--------------------------------------кто первый-------------------------------
-			MyRand = (byte)UnityEngine.Random.Range (0, 256);
-			Net.s.SendData (player, (byte)10, MyRand, (byte)0);
+			MyRand = (byte)Random.Range (0, 256);
+			Net.s.SendData (player, 10, MyRand, 0);
 			state = 1224;
 			break;
 
@@ -529,7 +526,7 @@ public class PlayerMy : MonoBehaviour
 				StatServer.s.bot.nickname = "Bot0";
 				state = 1270;
 			} else {
-				g.autoBot = UnityEngine.Random.Range (1, g.botNum + 1);
+				g.autoBot = Random.Range (1, g.botNum + 1);
 				StatServer.s.GetGamer (StatServer.s.bot, (601000 + g.autoBot).ToString ());
 				t = Time.time + p.serverTime;
 				state = 1260;
@@ -550,7 +547,7 @@ public class PlayerMy : MonoBehaviour
 			TimeStartGame = Time.time;
 			ShotsInGame = 0;
 			Sound.s.PlayLoadClip ();
-			if (UnityEngine.Random.value >= 0.5f) {
+			if (Random.value >= 0.5f) {
 				OTOx1 = 8; 
 				OTOy1 = 8;
 				OTOx2 = 8;
@@ -814,8 +811,8 @@ public class PlayerMy : MonoBehaviour
 					n++;
 				}
 			}
-			ship.transform.eulerAngles = new Vector3 (0, 0, 90 * UnityEngine.Random.Range (0, 2));
-			k = UnityEngine.Random.Range (0, n);
+			ship.transform.eulerAngles = new Vector3 (0, 0, 90 * Random.Range (0, 2));
+			k = Random.Range (0, n);
 			for (int i = 0; i < n; i++) {
 				Vector3 v3 = pivot1.transform.TransformPoint (new Vector3 (j [k] % 10 + 0.5f, j [k] / 10 + 0.5f, 0));
 				ship.transform.position = v3;
@@ -830,10 +827,10 @@ public class PlayerMy : MonoBehaviour
 				}
 			}
 		} else { //1 old-style
-			k = UnityEngine.Random.Range (0, 9);
+			k = Random.Range (0, 9);
 			Vector3 v3 = pivot1.transform.TransformPoint (new Vector3 (k % 3 + 0.5f, k / 3 + 0.5f, 0));
 			ship.transform.position = v3;
-			ship.transform.eulerAngles = new Vector3 (0, 0, 90 * UnityEngine.Random.Range (0, 2));
+			ship.transform.eulerAngles = new Vector3 (0, 0, 90 * Random.Range (0, 2));
 		}
 		ship.RecordPosition ();
 	}
@@ -865,7 +862,7 @@ public class PlayerMy : MonoBehaviour
 			}
 		}
 		if (b) {
-			if (!UnityEngine.Application.isEditor) {
+			if (!Application.isEditor) {
 				Net.s.NewMatch ();
 			} else {
 				Net.s.Diag (g.s.Label (LabelId.Searching));
@@ -895,7 +892,7 @@ public class PlayerMy : MonoBehaviour
 		timer = p.timer;
 		TimerOn = true;
 		HitOn = true;
-		Net.s.SendData (player, cmd.ATT, (byte)0, (byte)0); 
+		Net.s.SendData (player, cmd.ATT, 0, 0); 
 		state = 400;		
 	}
 
@@ -964,10 +961,9 @@ public class PlayerMy : MonoBehaviour
 
 	void Hit ()
 	{
-		int x = sr.OutPar [player];
 		int x1 = dataIn [1];
 		int y1 = dataIn [2];
-		x = x1 + 10 * y1;
+		int x = x1 + 10 * y1;
 		if (player == 0) {
 			Debug.Log ("HIT player=" + player + "  x=" + x1 + " y=" + y1 + "  a=" + p.a [player] [x]);
 		}
@@ -985,10 +981,10 @@ public class PlayerMy : MonoBehaviour
 			timer = p.timer;
 			TimerOn = true;
 			HitOn = true;
-			Net.s.SendData (player, cmd.ATT, (byte)0, (byte)0); 
+			Net.s.SendData (player, cmd.ATT, 0, 0); 
 		} else if (p.a [player] [x] >= 2000) {
 			debI [1]++;
-			Net.s.SendData (player, cmd.GO, (byte)0, (byte)0); 
+			Net.s.SendData (player, cmd.GO, 0, 0); 
 		} else {
 			debI [2]++;
 			oHitLast = Instantiate (oHitDamage) as GameObject;
@@ -1007,9 +1003,9 @@ public class PlayerMy : MonoBehaviour
 			}
 			ships [j].ship.hit++;		//считать хиты
 			if (ships [j].ship.hit < ships [j].type) {
-				Net.s.SendData (player, cmd.DAM, (byte)0, (byte)0);
+				Net.s.SendData (player, cmd.DAM, 0, 0);
 			} else {
-				Net.s.SendData (player, cmd.KIL, (byte)0, (byte)0); 
+				Net.s.SendData (player, cmd.KIL, 0, 0); 
 				KillMy++; 
 				if (KillMy >= 10) {
 					Lose (false);
@@ -1157,7 +1153,7 @@ public class PlayerMy : MonoBehaviour
 	{
 		if (StatServer.s.gam.shots <= 0) {
 			StatServer.s.WarningShotsShow (g.s.WarningShots[2 + 3*g.lang], 2);
-			Net.s.SendData (player, cmd.WIN, (byte)0, (byte)0); 
+			Net.s.SendData (player, cmd.WIN, 0, 0); 
 			HitOn = false;
 			Lose (false);
 			return;
@@ -1235,7 +1231,6 @@ public class PlayerMy : MonoBehaviour
 		}
 		aa [x_ + 10 * y_] = 1;
 		s [l] = new Vector3 (x_, y_, 0);
-		aa [x_ + 10 * y_] = 1;
 		if (l == 0) {
 			m = 0;
 		} else if (s [l].x < s [m].x || s [l].y < s [m].y) {

@@ -28,7 +28,7 @@ public class Missile : MonoBehaviour {
 			float d=ds/dist;//in %
 			oMissile.transform.localPosition=Vector3.Lerp(p0,p1,d);
 			float perc=d*100f;
-			tUp.text=(perc).ToString("00.000");
+			tUp.text=perc.ToString("00.000");
 			tDown.text=(100f-perc).ToString("00.000");
 			if(Time.time>=tdt){
 				//--Инстанц пути Объекта
@@ -68,7 +68,7 @@ public class Missile : MonoBehaviour {
 		//--
 		t0=Time.time;
 		tdt=Time.time+dt;//--время до следующего пути
-		dist=new Vector2((float)(x1_-x0_),(float)(y1_-y0_)).magnitude;//--путь дистанция - длина
+		dist=new Vector2(x1_-x0_,y1_-y0_).magnitude;//--путь дистанция - длина
 		//--
 		oPathPivot=new GameObject("Pivot");
 		oPathPivot.transform.SetParent(transform);

@@ -37,7 +37,7 @@ public class Sc_21: MonoBehaviour {
 			case "":
 				break;
 			default:
-				tEditorBuy.text	= "Ошибка-"+StatServer.s.error; ;
+				tEditorBuy.text	= "Ошибка-"+StatServer.s.error;
 				waitStatServer	= false;
 				break;
 			}

@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Xml.Schema;
-using System.Net.Security;
 using System;
 using UnityEngine.UI;
 
