@@ -486,10 +486,10 @@ using UnityEngine.UI;
         inBuf[1].Reset();
         Diag("");
         for (int i = 0; i < 100; i++) {
-            p.a[0][i] = 0;
-            p.a[1][i] = 0;
-            p.e[0][i] = 0;
-            p.e[1][i] = 0;
+            p.ownBoard[0][i] = 0;
+            p.ownBoard[1][i] = 0;
+            p.enemyBoard[0][i] = 0;
+            p.enemyBoard[1][i] = 0;
         }
     }
     public bool InRoom() {

@@ -10,27 +10,27 @@ public class RuleTests {
 	[Fact]
 	public void AIClassicNeverShootsACellTwice() {
 		AIClassic ai = new GameObject("ai").AddComponent<AIClassic>();
-		for (int i = 0; i < 100; i++) p.e[1][i] = 0;
+		for (int i = 0; i < 100; i++) p.enemyBoard[1][i] = 0;
 		var shots = new HashSet<int>();
 		for (int i = 0; i < 100; i++) {
 			int c = ai.Hit();
 			Assert.True(shots.Add(c));
-			p.e[1][c] = 2000;
+			p.enemyBoard[1][c] = 2000;
 		}
 	}
 
 	[Fact]
 	public void AIClassicSinksADamagedShipAlongItsLine() {
 		AIClassic ai = new GameObject("ai").AddComponent<AIClassic>();
-		for (int i = 0; i < 100; i++) p.e[1][i] = 0;
+		for (int i = 0; i < 100; i++) p.enemyBoard[1][i] = 0;
 		int[] ship = { 52, 53, 54, 55 };
 		var hits = new List<int>();
 		while (hits.Count < ship.Length) {
 			int c = ai.Hit();
 			if (hits.Count >= 2) Assert.Equal(5, c / 10);
 			else if (hits.Count == 1) Assert.Contains(c - hits[0], new[] { 1, -1, 10, -10 });
-			p.e[1][c] = 2000;
-			if (ship.Contains(c)) { p.e[1][c] = 3000; hits.Add(c); ai.Damage(); }
+			p.enemyBoard[1][c] = 2000;
+			if (ship.Contains(c)) { p.enemyBoard[1][c] = 3000; hits.Add(c); ai.Damage(); }
 		}
 	}
 

@@ -786,7 +786,7 @@ public class PlayerMy : MonoBehaviour
 			return;
 		}
 		for (int i = 0; i < 100; i++) {
-			p.a [player] [i] = 0;
+			p.ownBoard [player] [i] = 0;
 		}
 		if (g.mode == 0) {//0 classic
 			for (int i = 0; i < ships.Length; i++) {
@@ -795,26 +795,26 @@ public class PlayerMy : MonoBehaviour
 		} else {	//1 old-style
 			SetShip (6);
 		}
-		debA = p.a[player];
+		debA = p.ownBoard[player];
 	}
 
 	private void SetShip (int i_)
 	{
 		int n = 0;
 		int k = 0;
-		int[] j = new int[100];
+		int[] free = new int[100];
 		Ship ship = ships [i_].ship;
 		if (g.mode == 0) {
 			for (int i = 0; i < 100; i++) {
-				if (p.a [player] [i] == 0) {
-					j [n] = i;
+				if (p.ownBoard [player] [i] == 0) {
+					free [n] = i;
 					n++;
 				}
 			}
 			ship.transform.eulerAngles = new Vector3 (0, 0, 90 * Random.Range (0, 2));
 			k = Random.Range (0, n);
 			for (int i = 0; i < n; i++) {
-				Vector3 v3 = pivot1.transform.TransformPoint (new Vector3 (j [k] % 10 + 0.5f, j [k] / 10 + 0.5f, 0));
+				Vector3 v3 = pivot1.transform.TransformPoint (new Vector3 (free [k] % 10 + 0.5f, free [k] / 10 + 0.5f, 0));
 				ship.transform.position = v3;
 				ship.CheckPosition ();//способ определения занятости.
 				if (!ship.busy && !ship.border) {
@@ -965,11 +965,11 @@ public class PlayerMy : MonoBehaviour
 		int y1 = dataIn [2];
 		int x = x1 + 10 * y1;
 		if (player == 0) {
-			Debug.Log ("HIT player=" + player + "  x=" + x1 + " y=" + y1 + "  a=" + p.a [player] [x]);
+			Debug.Log ("HIT player=" + player + "  x=" + x1 + " y=" + y1 + "  a=" + p.ownBoard [player] [x]);
 		}
-		if (p.a [player] [x] == 0) {
+		if (p.ownBoard [player] [x] == 0) {
 			debI [0]++;
-			p.a [player] [x] = 2000;
+			p.ownBoard [player] [x] = 2000;
 			oHitLast = Instantiate (oHit) as GameObject;
 			oHitLast.transform.SetParent (mask1, false);
 			oHitLast.transform.position = pivot1.TransformPoint (new Vector3 (x1 + 0.5f, y1 + 0.5f, 0));
@@ -982,7 +982,7 @@ public class PlayerMy : MonoBehaviour
 			TimerOn = true;
 			HitOn = true;
 			Net.s.SendData (player, cmd.ATT, 0, 0); 
-		} else if (p.a [player] [x] >= 2000) {
+		} else if (p.ownBoard [player] [x] >= 2000) {
 			debI [1]++;
 			Net.s.SendData (player, cmd.GO, 0, 0); 
 		} else {
@@ -992,12 +992,12 @@ public class PlayerMy : MonoBehaviour
 			oHitLast.transform.position = pivot1.TransformPoint (new Vector3 (x1 + 0.5f, y1 + 0.5f, 0));
 			oWink = oHitLast;
 			stateWink = 1;
-			int v = p.a [player] [x];
-			p.a [player] [x] += 3000;	//marked damaged
-			int kor = v / 10;		//найти корабль
+			int v = p.ownBoard [player] [x];
+			p.ownBoard [player] [x] += 3000;	//marked damaged
+			int shipIndex = v / 10;		//найти корабль
 			int j;
 			for (j = 0; j < ships.Length; j++) {
-				if (ships [j].ShipIndex == kor) {
+				if (ships [j].ShipIndex == shipIndex) {
 					break;
 				}
 			}
@@ -1040,7 +1040,7 @@ public class PlayerMy : MonoBehaviour
 			AI.Damage ();
 		}
 		SetHitMarker = false;
-		p.e [player] [LastX + LastY * 10] = p.e [player] [LastX + LastY * 10] % 1000 + 3000;
+		p.enemyBoard [player] [LastX + LastY * 10] = p.enemyBoard [player] [LastX + LastY * 10] % 1000 + 3000;
 		oHitLast = Instantiate (oHitDamage) as GameObject;
 		oHitLast.transform.SetParent (PivotHits, false);
 		oHitLast.transform.position = pivot2.TransformPoint (new Vector3 (LastX + 0.5f, LastY + 0.5f, 0));
@@ -1055,7 +1055,7 @@ public class PlayerMy : MonoBehaviour
 			AI.Kill ();
 		}
 		SetHitMarker = false;
-		p.e [player] [LastX + LastY * 10] = p.e [player] [LastX + LastY * 10] % 1000 + 3000;
+		p.enemyBoard [player] [LastX + LastY * 10] = p.enemyBoard [player] [LastX + LastY * 10] % 1000 + 3000;
 		oHitLast = Instantiate (oHitDamage) as GameObject;
 		oHitLast.transform.SetParent (PivotHits, false);
 		oHitLast.transform.position = pivot2.TransformPoint (new Vector3 (LastX + 0.5f, LastY + 0.5f, 0));
@@ -1142,7 +1142,7 @@ public class PlayerMy : MonoBehaviour
 			StatServer.s.SendOnEveryShotBot ((int)(Time.time-PlayerBot.s.TimeStartGame), PlayerBot.s.ShotsInGame += 1);
 		}
 		Net.s.SendData (player, cmd.HIT, (byte)LastX, (byte)LastY);
-		p.e [player] [LastInd] = 2000;
+		p.enemyBoard [player] [LastInd] = 2000;
 		SetHitMarker = true;
 		HitOn = false;
 		t = Time.time + p.battleTime;
@@ -1162,7 +1162,7 @@ public class PlayerMy : MonoBehaviour
 		LastY = (int)v_.y;
 		LastInd = LastX + LastY * 10;
 		if (g.mode == 0) {
-			if (p.e [player] [LastInd] < 1000) {
+			if (p.enemyBoard [player] [LastInd] < 1000) {
 				ShotsInGame++;
 				if (g.modeTU == 1) {
 					StatServer.s.gam.shots--;
@@ -1170,7 +1170,7 @@ public class PlayerMy : MonoBehaviour
 					StatServer.s.SendOnEveryShot ((int)(Time.time-TimeStartGame), ShotsInGame);
 				}
 				Net.s.SendData (player, cmd.HIT, (byte)LastX, (byte)LastY); 
-				p.e [player] [LastInd] = 2000;
+				p.enemyBoard [player] [LastInd] = 2000;
 				SetHitMarker = true;
 				HitOn = false;
 				t = Time.time + p.battleTime;
@@ -1182,7 +1182,7 @@ public class PlayerMy : MonoBehaviour
 			if (LastX == OTOx0 && LastY == OTOy0) {
 				return;
 			}
-			if (p.a[player] [LastInd] == 0) {
+			if (p.ownBoard[player] [LastInd] == 0) {
 				ShotsInGame++;
 				if (g.modeTU == 1) {
 					StatServer.s.gam.shots -= 3;
@@ -1226,7 +1226,7 @@ public class PlayerMy : MonoBehaviour
 		if (aa [x_ + 10 * y_] > 0) {
 			return;
 		}
-		if (p.e [player] [x_ + 10 * y_] < 3000) {
+		if (p.enemyBoard [player] [x_ + 10 * y_] < 3000) {
 			return;
 		}
 		aa [x_ + 10 * y_] = 1;
@@ -1263,10 +1263,10 @@ public class PlayerMy : MonoBehaviour
 		if (x_ < 0 || y_ < 0 || x_ > 9 || y_ > 9) {
 			return;
 		}
-		if (p.e [player] [x_ + 10 * y_] >= 1000) {
+		if (p.enemyBoard [player] [x_ + 10 * y_] >= 1000) {
 			return;
 		}
-		p.e [player] [x_ + 10 * y_] += 1000;
+		p.enemyBoard [player] [x_ + 10 * y_] += 1000;
 		GameObject cross = Instantiate (oHit) as GameObject;
 		cross.transform.SetParent (PivotHits, false);
 		cross.transform.position = pivot2.TransformPoint (new Vector3 (x_ + 0.5f, y_ + 0.5f, 0));
@@ -1297,10 +1297,10 @@ public class PlayerMy : MonoBehaviour
 	public void ResetOnFinishGame ()
 	{
 		for (int i = 0; i < 100; i++) {
-			p.a [0] [i] = 0;
-			p.a [1] [i] = 0;
-			p.e [0] [i] = 0;
-			p.e [1] [i] = 0;
+			p.ownBoard [0] [i] = 0;
+			p.ownBoard [1] [i] = 0;
+			p.enemyBoard [0] [i] = 0;
+			p.enemyBoard [1] [i] = 0;
 		}
 
 	}

@@ -22,7 +22,7 @@ public class AIClassic : MonoBehaviour {
 			AddFree(aim, h, -10, false);
 			AddFree(aim, h, 10, false);
 		}
-		if(aim.Count==0) for(int i=0; i<100; i++) if(p.e[1][i]<1000) aim.Add(i);
+		if(aim.Count==0) for(int i=0; i<100; i++) if(p.enemyBoard[1][i]<1000) aim.Add(i);
 		last=aim[Random.Range(0, aim.Count)];
 		return last;
 	}
@@ -30,7 +30,7 @@ public class AIClassic : MonoBehaviour {
 	void AddFree(List<int> aim_, int from_, int d_, bool horiz_) {
 		int i=from_+d_;
 		if(i<0 || i>99 || (horiz_ && i/10!=from_/10)) return;
-		if(p.e[1][i]<1000 && !aim_.Contains(i)) aim_.Add(i);
+		if(p.enemyBoard[1][i]<1000 && !aim_.Contains(i)) aim_.Add(i);
 	}
 
 	public void Attack() {		// the turn passes after a miss: the aim stays

@@ -19,10 +19,10 @@ public class Server : MonoBehaviour
 	{
 		for(int a=0; a<100; a++)
 		{
-			p.a[0][a] = 0;
-			p.a[1][a] = 0;
-			p.e[0][a] = 0;
-			p.e[1][a] = 0;
+			p.ownBoard[0][a] = 0;
+			p.ownBoard[1][a] = 0;
+			p.enemyBoard[0][a] = 0;
+			p.enemyBoard[1][a] = 0;
 		}
 		kills[0] = 0;
 		kills[1] = 0;

@@ -253,7 +253,7 @@ public class Ship : MonoBehaviour
 		border = false;
 		for(int a=0; a<type; a++)
 		{
-			sq[a].Asc();
+			sq[a].CheckCell();
 		}
 	}
 
@@ -263,7 +263,7 @@ public class Ship : MonoBehaviour
 		border = false;
 		for(int a=0; a<type; a++)
 		{
-			sq[a].AscMode1();
+			sq[a].CheckCellMode1();
 		}
 	}
 
@@ -310,7 +310,7 @@ public class Ship : MonoBehaviour
 			border = false;
 			for(int a=0; a<type; a++)
 			{
-				sq[a].Asc();
+				sq[a].CheckCell();
 			}
 			if(busy || border)
 			{

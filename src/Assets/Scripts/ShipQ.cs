@@ -30,7 +30,7 @@ public class ShipQ : MonoBehaviour
 			busy = false;
 			return false;
 		}
-		if(p.a[player][x_+10*y_] != 0)
+		if(p.ownBoard[player][x_+10*y_] != 0)
 		{
 			busy = true;
 			return true;
@@ -38,7 +38,7 @@ public class ShipQ : MonoBehaviour
 		return false;
 	}
 
-	public void Asc()
+	public void CheckCell()
 	{
 		Vector3 v = pivot.InverseTransformPoint(transform.position);
 		if(v.x >= 0.0f)
@@ -77,7 +77,7 @@ public class ShipQ : MonoBehaviour
 			}
 		}
 		
-		if(p.a[player][x+10*y] != 0)
+		if(p.ownBoard[player][x+10*y] != 0)
 		{
 			busy = ship.busy = true;
 			return;
@@ -131,7 +131,7 @@ public class ShipQ : MonoBehaviour
 		}
 	}
 
-	public void AscMode1()
+	public void CheckCellMode1()
 	{
 		Vector3 v = pivot.InverseTransformPoint(transform.position);
 		if(v.x >= 0.0f)
@@ -186,7 +186,7 @@ public class ShipQ : MonoBehaviour
 		{
 			y = (int)v.y-1;
 		}
-		p.a[player][x + 10 * y] = ind_;
+		p.ownBoard[player][x + 10 * y] = ind_;
 	}
 
 	public void Clear()
@@ -209,6 +209,6 @@ public class ShipQ : MonoBehaviour
 		{
 			y = (int)v.y-1;
 		}
-		p.a[player][x + 10 * y] = 0;
+		p.ownBoard[player][x + 10 * y] = 0;
 	}
 }

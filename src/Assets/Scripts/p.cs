@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class p {
 // === BOARDS =============== [player][x+10*y]
-	public static int[][] a={ new int[100], new int[100] };	// own board: 0- water, ShipIndex*10+n- ship, 2000- shot at, +3000- hit
-	public static int[][] e={ new int[100], new int[100] };	// enemy board as known: 1000- marked free, 2000- shot, 3000- hit
+	public static int[][] ownBoard={ new int[100], new int[100] };	// 0- water, ShipIndex*10+n- ship, 2000- shot at, +3000- hit
+	public static int[][] enemyBoard={ new int[100], new int[100] };	// as known: 1000- marked free, 2000- shot, 3000- hit
 
 // === TIMES ================
 	public static float serverTime=10.0f;		// wait for the stats server
