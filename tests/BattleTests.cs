@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 7, 8, 10 (against the bot) and 11 (shots): through the player.
+// Placing ships, the classic battle and the duel against the bot, and the shots warnings: through the player.
 public class BattleTests {
 	static bool Over(string s) { return s.Contains("\"Victory\"") || s.Contains("\"Defeat\""); }
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 9 and 10 online: two player processes meet in a Play Games room on this machine.
+// The classic battle and the duel online: two player processes meet in a Play Games room on this machine.
 public class OnlineTests {
 	static bool Over(string s) { return s.Contains("\"Victory\"") || s.Contains("\"Defeat\""); }
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 3 to 6: the options, rating, Arsenal and battle screens, through the player.
+// The options, rating, Arsenal and battle screens, through the player.
 public class ScreenTests {
 	static string[] Rows(string screen, string column) {
 		return screen.Split('\n').Where(l => l.StartsWith(column + " (") && !l.Contains(",845)")).Select(l => l.Substring(l.IndexOf('"')).Trim('"', '\r')).ToArray();

@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Jobs 1, 2, 11 (connection), 12 (back key), 13: through the player, as a person types.
+// The start, the news, the connection warning, the back key and the debug panel: through the player, as a person types.
 public class StartTests {
 	[Fact]
 	public void StartRegistersTheNewPlayerAndShowsTheNews() {
